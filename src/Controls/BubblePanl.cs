@@ -56,7 +56,7 @@ namespace EmotionGraffiti.Controls
                         bubble.TopMargin = float.Parse(bubbleNode.Attributes["topmargin"].Value);
                         bubble.BottomMargin = float.Parse(bubbleNode.Attributes["bottommargin"].Value);
                         bubble.BubbleImg = Image.FromFile(Path.Combine(bubblePath, bubbleNode.ChildNodes[0].InnerText));
-                        bubble.BubbleThumb = Image.FromFile(Path.Combine(bubblePath + @"\Thumbs", bubbleNode.ChildNodes[1].InnerText));
+                        bubble.BubbleThumb = Image.FromFile(Path.Combine(bubblePath, "Thumbs", bubbleNode.ChildNodes[1].InnerText));
                         bubbleList.Add(bubble);
                     }
                 }

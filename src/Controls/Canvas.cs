@@ -471,7 +471,7 @@ namespace EmotionGraffiti.Controls
             int height = 234;
             float offsetX = 0;
             float offsetY = 0;
-            Rectangle area = Functions.CalcArea(layerList, new Rectangle(0, 0, 234, 234));
+            Rectangle area = Functions.CalcArea(layerList, new Rectangle(0, 0, this.Width, this.Height));
             // Negating the area origin shifts the crop to (0,0). For example, area (20,30,100,80)
             // gives offset (-20,-30) and a 100x80 output.
             offsetX = -area.X;
@@ -479,11 +479,11 @@ namespace EmotionGraffiti.Controls
             width = area.Width;
             height = area.Height;
 
-            Bitmap layerImg = new Bitmap(234, 234);
+            Bitmap layerImg = new Bitmap(this.Width, this.Height);
             ImageLayer imgLayer = null;
             using (Graphics layerGraphics = Graphics.FromImage(layerImg))
             {
-                // Overlay layers are drawn onto a fixed 234x234 surface. If several EMOTION layers
+                // Overlay layers are drawn onto a surface of the canvas's size. If several EMOTION layers
                 // exist, the last one in the list is kept.
                 foreach (Layer layer in layerList)
                 {
@@ -538,9 +538,10 @@ namespace EmotionGraffiti.Controls
                     {
                         img.SelectActiveFrame(dimension, i);
                         Bitmap tImage = GetBitmap(img, imgLayer.LayerArea, layerImg, offsetX, offsetY, width, height, Color.White, addWaterMark);
-                        // Reads the byte at offset i*4 of the property value and multiplies it by
-                        // 10. For example, for frame 2 a byte of 7 at offset 8 gives 70.
-                        int duration = (Convert.ToInt32(img.GetPropertyItem(20736).Value.GetValue(i * 4))) * 10;
+                        // The delay property holds every frame's delay (4 bytes each, in 1/100 s) on
+                        // Windows, but only the selected frame's under Mono.
+                        byte[] delays = img.GetPropertyItem(20736).Value;
+                        int duration = BitConverter.ToInt32(delays, delays.Length > i * 4 ? i * 4 : 0) * 10;
                         GifCreator.GifFrame frame = new GifCreator.GifFrame(tImage, duration);
                         frameList.Add(frame);
                     }

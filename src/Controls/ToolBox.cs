@@ -66,6 +66,15 @@ namespace EmotionGraffiti.Controls
             }
         }
 
+        /// <summary>
+        /// 选中按钮并引发ItemClicked，和用鼠标单击一样（Mono的PerformClick不引发ItemClicked）
+        /// </summary>
+        public void PerformItemClick(ToolStripButton item)
+        {
+            item.Checked = true;
+            OnItemClicked(new ToolStripItemClickedEventArgs(item));
+        }
+
         #region 子类
         internal class ToolRenderer : ToolStripProfessionalRenderer
         {

@@ -10,7 +10,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using EmotionGraffiti.Actions;
-using EmotionGraffiti.Components.GifCreator;
+using EmotionGraffiti.Components;
+using static EmotionGraffiti.Components.GifCreator;
 using EmotionGraffiti.Function;
 using EmotionGraffiti.Tools;
 using EmotionGraffiti.Properties;
@@ -111,7 +112,7 @@ namespace EmotionGraffiti.Forms
             //添加移动乱图层时启动/禁用保存按钮
             emotionCanvas.LayerRemoved += new Controls.Canvas.LayerRemovedEvent(OnLayerRemoved); 
             //默认激活气泡工具
-            tsBtnBubble.PerformClick();
+            tools.PerformItemClick(tsBtnBubble);
         }
 
         protected override void Dispose(bool disposing)
@@ -303,6 +304,8 @@ namespace EmotionGraffiti.Forms
             this.lkLblad.Text = "QQ表情宝盒，QQ表情随心用";
             this.lkLblad.VisitedLinkColor = Color.FromArgb(0, 102, 204);
             this.lkLblad.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lkLblad_LinkClicked);
+            this.lkLblad.MouseEnter += new EventHandler(this.lkLblad_MouseEnter);
+            this.lkLblad.MouseLeave += new EventHandler(this.lkLblad_MouseLeave);
             // 
             // tsBtnRectangle
             // 
@@ -1206,6 +1209,7 @@ namespace EmotionGraffiti.Forms
                 if (emotionCanvas.LayerList.Count > 0)//有图层才保存表情,不然不应用.
                 {
                     tempFilePath = SaveTempImage(true);
+                    imgStream = Functions.ReadImageStream(SaveTempImage(false), true);
                     saved = true;
                     tip = Functions.SaveToBox("涂鸦", "新建", tempFilePath);
                 }
@@ -1217,7 +1221,7 @@ namespace EmotionGraffiti.Forms
             }
             else
             {
-                emotionCanvas.EmotionImage = Image.FromStream(imgStream);
+                emotionCanvas.EmotionImage = Image.FromStream(copyMemoryStream(imgStream));
             }
         }
         /// <summary>

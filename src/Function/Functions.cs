@@ -502,7 +502,7 @@ namespace EmotionGraffiti.Function
                 // The helper assembly is loaded from the startup folder on every call. The result
                 // is true only when CopyPicture itself returns true; a missing file, type or
                 // method, or any thrown error, gives false.
-                Assembly lfile = System.Reflection.Assembly.LoadFrom(Application.StartupPath + "\\Interop.QBoxClipboard.dll");
+                Assembly lfile = System.Reflection.Assembly.LoadFrom(Path.Combine(Application.StartupPath, "Interop.QBoxClipboard.dll"));
                 Type type = lfile.GetType("QBoxClipboard.clsClipboardClass");
                 MethodInfo method = type.GetMethod("CopyPicture");
                 if (method != null)
@@ -562,13 +562,13 @@ namespace EmotionGraffiti.Function
         static internal string GetRandomFileName()
         {
             // Files go in a temp folder beside the executable, which is created on first use.
-            string dirpath = Path.Combine(Application.StartupPath, "temp\\");
+            string dirpath = Path.Combine(Application.StartupPath, "temp");
             if (!Directory.Exists(dirpath))
             {
                 Directory.CreateDirectory(dirpath);
             }
             // No extension is added here. Callers append one, as SaveImage does.
-            string fileName = dirpath + DateTime.Now.ToString("yyyyMMddHHmm_");
+            string fileName = Path.Combine(dirpath, DateTime.Now.ToString("yyyyMMddHHmm_"));
             // The seed is the current millisecond (0 to 999), so at most 1000 distinct suffixes
             // exist within the same minute.
             Random r = new Random(DateTime.Now.Millisecond);
@@ -751,7 +751,7 @@ namespace EmotionGraffiti.Function
             {
                 // The helper assembly is loaded from the startup folder on each call, and its
                 // method receives the three arguments unchanged.
-                Assembly lfile = System.Reflection.Assembly.LoadFrom(Application.StartupPath + "\\Interop.QBoxImg.dll");
+                Assembly lfile = System.Reflection.Assembly.LoadFrom(Path.Combine(Application.StartupPath, "Interop.QBoxImg.dll"));
                 Type type = lfile.GetType("QBoxImg.clsQQBoxPortClass");
                 MethodInfo method = type.GetMethod("QQBoxPort");
                 // A missing method is turned into an exception so it ends in the same error

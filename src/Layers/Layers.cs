@@ -74,6 +74,11 @@ namespace EmotionGraffiti.Layers
 
         #endregion
 
+        /// <summary>
+        /// 文字层的旋转和翻转
+        /// </summary>
+        public RotateFlipType RotateFlip = RotateFlipType.RotateNoneFlipNone;
+
         #region Public Fields
 
         /// <summary>
@@ -145,6 +150,26 @@ namespace EmotionGraffiti.Layers
         /// <param name="g">The GDI+ graphics object.</param>
         public override void Draw(Graphics g)
         {
+            if (RotateFlip == RotateFlipType.RotateNoneFlipNone)
+            {
+                DrawText(g, this.LayerArea);
+                return;
+            }
+            // 转过的文字先画在未转的图片上，再把图片转过来画到图层区域
+            bool quarter = ((int)RotateFlip & 1) == 1;
+            using (Bitmap bmp = new Bitmap(quarter ? LayerArea.Height : LayerArea.Width, quarter ? LayerArea.Width : LayerArea.Height))
+            {
+                using (Graphics bg = Graphics.FromImage(bmp))
+                {
+                    DrawText(bg, new Rectangle(Point.Empty, bmp.Size));
+                }
+                bmp.RotateFlip(RotateFlip);
+                g.DrawImage(bmp, LayerArea);
+            }
+        }
+
+        private void DrawText(Graphics g, Rectangle area)
+        {
             // The state is saved so the rendering hint set below does not leak into later drawing
             // on the same Graphics.
             GraphicsState backup = g.Save();
@@ -156,12 +181,12 @@ namespace EmotionGraffiti.Layers
             // switched for the text so the text lands on top.
             using(SolidBrush brush = new SolidBrush(this.backColor))
             {
-                g.FillRectangle(brush, this.LayerArea);
+                g.FillRectangle(brush, area);
                 
                 brush.Color = this.foreColor;
                 // Text is drawn from the top-left corner only and is not clipped or wrapped to
                 // LayerArea, so long text can spill past the filled rectangle.
-                g.DrawString(text, txtFont, brush, this.LayerArea.Location);
+                g.DrawString(text, txtFont, brush, area.Location);
             }
                 //--------------------------------------------------------
                 g.Restore(backup);
