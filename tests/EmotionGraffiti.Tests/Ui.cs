@@ -52,6 +52,67 @@ namespace EmotionGraffiti.Tests
             timer.Start();
         }
 
+        /// <summary>Clicks a tool strip item the way the strip does: its ItemClicked event.</summary>
+        public static void ClickItem(ToolStrip strip, string itemText)
+        {
+            ToolStripItem item = strip.Items.Cast<ToolStripItem>().First(x => x.Text == itemText);
+            Call(strip, "OnItemClicked", new ToolStripItemClickedEventArgs(item));
+        }
+
+        /// <summary>Answers the program's own message box (Dialog) with OK or Cancel when it shows.</summary>
+        public static void Answer(bool ok)
+        {
+            WhenShown("Dialog", f => Get<Button>(f, ok ? "btnOK" : "btnCancel").PerformClick());
+        }
+
+        /// <summary>Types a path into a file dialog when it shows and presses its Open/Save button.</summary>
+        public static void ChooseFile(string path)
+        {
+            WhenShown("DialogForm", f =>
+            {
+                object dialog = Get<object>(f, "owner");
+                Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Get<Button>(dialog, "openSaveButton").PerformClick();
+            });
+        }
+
+        /// <summary>A main window as the program starts it, shown.</summary>
+        public static EmotionGraffiti.Forms.MainForm Start(string path = null)
+        {
+            var form = path == null ? new EmotionGraffiti.Forms.MainForm() : new EmotionGraffiti.Forms.MainForm(path);
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        public static EmotionGraffiti.Controls.Canvas Canvas(Form form)
+        {
+            return Get<EmotionGraffiti.Controls.Canvas>(form, "emotionCanvas");
+        }
+
+        /// <summary>Picks a tool from the tool box.</summary>
+        public static void Tool(Form form, string name)
+        {
+            ClickItem(Get<ToolStrip>(form, "tools"), name);
+        }
+
+        /// <summary>Writes a picture file of one colour, or an animated GIF of several, through the program's own GIF writer.</summary>
+        public static string Picture(string ext, int width, int height, params Color[] colors)
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ext);
+            var frames = colors.Select(c =>
+            {
+                Bitmap b = new Bitmap(width, height);
+                using (Graphics g = Graphics.FromImage(b)) g.Clear(c);
+                return (Image)b;
+            }).ToList();
+            if (frames.Count > 1)
+                EmotionGraffiti.Components.GifCreator.CreateAnimatedGif(frames, path, 100);
+            else
+                frames[0].Save(path, ext == ".gif" ? System.Drawing.Imaging.ImageFormat.Gif : System.Drawing.Imaging.ImageFormat.Png);
+            return path;
+        }
+
         /// <summary>Presses a mouse button on a control, moves through the points and releases at the last.</summary>
         public static void Drag(Control c, params Point[] points)
         {
