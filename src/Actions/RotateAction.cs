@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using EmotionGraffiti.Function;
 using EmotionGraffiti.Layers;
 
 namespace EmotionGraffiti.Actions
@@ -12,6 +14,7 @@ namespace EmotionGraffiti.Actions
         private Layer actionLayer;
         private RotateFlipType rotateFlipType;
         private Rectangle originalRect;
+        private Image originalImage;
         private RotateFlipType originalTextRotate;
 
         public void Execute()
@@ -21,7 +24,12 @@ namespace EmotionGraffiti.Actions
             TextLayer textLayer = actionLayer as TextLayer;
             if (imageLayer != null)
             {
-                imageLayer.LayerImage.RotateFlip(rotateFlipType);
+                originalImage = imageLayer.LayerImage;
+                // 动画的每一帧在原图上转，保持动画；静止图片换成转过的副本
+                if (!TurnFrames(originalImage, rotateFlipType))
+                {
+                    imageLayer.LayerImage = Functions.RotateFlip(originalImage, rotateFlipType);
+                }
             }
             else if (textLayer != null)
             {
@@ -43,7 +51,10 @@ namespace EmotionGraffiti.Actions
             TextLayer textLayer = actionLayer as TextLayer;
             if (imageLayer != null)
             {
-                imageLayer.LayerImage.RotateFlip(Inverse(rotateFlipType));
+                if (!TurnFrames(originalImage, Inverse(rotateFlipType)))
+                {
+                    imageLayer.LayerImage = originalImage;
+                }
             }
             else if (textLayer != null)
             {
@@ -64,9 +75,29 @@ namespace EmotionGraffiti.Actions
         }
 
         /// <summary>
+        /// 多帧图片逐帧旋转翻转并返回true；单帧图片不动，返回false
+        /// </summary>
+        private static bool TurnFrames(Image image, RotateFlipType type)
+        {
+            FrameDimension dimension = new FrameDimension(image.FrameDimensionsList[0]);
+            int frameCount = image.GetFrameCount(dimension);
+            if (frameCount < 2)
+            {
+                return false;
+            }
+            for (int i = 0; i < frameCount; i++)
+            {
+                image.SelectActiveFrame(dimension, i);
+                image.RotateFlip(type);
+            }
+            image.SelectActiveFrame(dimension, 0);
+            return true;
+        }
+
+        /// <summary>
         /// 反向变换：带翻转的变换是自身的逆，纯旋转转回去
         /// </summary>
-        internal static RotateFlipType Inverse(RotateFlipType type)
+        private static RotateFlipType Inverse(RotateFlipType type)
         {
             int value = (int)type;
             return (value & 4) != 0 ? type : (RotateFlipType)((4 - value) & 3);
@@ -75,7 +106,7 @@ namespace EmotionGraffiti.Actions
         /// <summary>
         /// 先做first再做second的合成变换（低两位为顺时针旋转的90度数，第三位为旋转后水平翻转）
         /// </summary>
-        internal static RotateFlipType Combine(RotateFlipType first, RotateFlipType second)
+        private static RotateFlipType Combine(RotateFlipType first, RotateFlipType second)
         {
             int a = (int)first, b = (int)second;
             int rotate = (a & 3) + ((a & 4) != 0 ? -(b & 3) : (b & 3));

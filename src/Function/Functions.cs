@@ -734,6 +734,32 @@ namespace EmotionGraffiti.Function
         }
         #endregion
 
+        #region 旋转翻转图片
+        /// <summary>
+        /// 返回旋转翻转后的32位图片。libgdiplus的RotateFlip在32位图上做不转90度的翻转时不翻转，
+        /// 在24位图上旋转会崩溃，所以旋转只在32位的副本上做，水平翻转逐行倒换像素。
+        /// </summary>
+        static internal Bitmap RotateFlip(Image image, RotateFlipType type)
+        {
+            Bitmap result = new Bitmap(image);
+            result.RotateFlip((RotateFlipType)((int)type & 3));
+            if (((int)type & 4) != 0)
+            {
+                BitmapData data = result.LockBits(new Rectangle(Point.Empty, result.Size), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+                int[] row = new int[result.Width];
+                for (int y = 0; y < result.Height; y++)
+                {
+                    IntPtr line = data.Scan0 + y * data.Stride;
+                    System.Runtime.InteropServices.Marshal.Copy(line, row, 0, row.Length);
+                    Array.Reverse(row);
+                    System.Runtime.InteropServices.Marshal.Copy(row, 0, line, row.Length);
+                }
+                result.UnlockBits(data);
+            }
+            return result;
+        }
+        #endregion
+
         #region 上传图片到QQ
 
         /// <summary>

@@ -163,8 +163,10 @@ namespace EmotionGraffiti.Layers
                 {
                     DrawText(bg, new Rectangle(Point.Empty, bmp.Size));
                 }
-                bmp.RotateFlip(RotateFlip);
-                g.DrawImage(bmp, LayerArea);
+                using (Bitmap turned = EmotionGraffiti.Function.Functions.RotateFlip(bmp, RotateFlip))
+                {
+                    g.DrawImage(turned, LayerArea);
+                }
             }
         }
 

@@ -43,7 +43,7 @@ namespace EmotionGraffiti.Tools
 
         private void OnBubbleClick(BubbleClickEvent be)
         {
-            ImageLayer layer = new ImageLayer(new Bitmap(be.BubbleImg), LayerType.BUBBLE);
+            ImageLayer layer = new ImageLayer(be.BubbleImg, LayerType.BUBBLE);
             layer.LayerArea = Functions.CalcImageArea(be.BubbleImg,
                 new Rectangle(0, 0, TargetCanvas.Width, TargetCanvas.Height), ContentAlignment.MiddleCenter);
             TargetCanvas.AddLayer(layer);
