@@ -65,6 +65,21 @@ namespace EmotionGraffiti.Tests
             WhenShown("Dialog", f => Get<Button>(f, ok ? "btnOK" : "btnCancel").PerformClick());
         }
 
+        /// <summary>Runs an action once after a delay, inside whatever message loop is running then.</summary>
+        public static void After(int ms, Action act)
+        {
+            Timer timer = new Timer { Interval = ms };
+            timer.Tick += delegate { timer.Stop(); timer.Dispose(); act(); };
+            timer.Start();
+        }
+
+        /// <summary>Whether the program's clipboard holds a picture.</summary>
+        public static bool ClipboardHasPicture()
+        {
+            IDataObject data = Clipboard.GetDataObject();
+            return data != null && data.GetDataPresent("System.Drawing.Bitmap", true);
+        }
+
         /// <summary>Types a path into a file dialog when it shows and presses its Open/Save button.</summary>
         public static void ChooseFile(string path)
         {

@@ -1,0 +1,161 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EmotionGraffiti.Controls;
+using EmotionGraffiti.Forms;
+using EmotionGraffiti.Function;
+using EmotionGraffiti.Layers;
+using Xunit;
+
+namespace EmotionGraffiti.Tests
+{
+    public class ExportTests
+    {
+        static string NewPath(string ext)
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ext);
+        }
+
+        static void DrawRectangle(MainForm form, Rectangle r)
+        {
+            Ui.Tool(form, "rectangle");
+            SharpSettingPanl panel = Ui.Get<SharpSettingPanl>(form, "sharpSettingPanl1");
+            Ui.Get<ColorButton>(panel, "cbFillColor").ForeColor = Color.Blue;
+            Ui.Drag(Ui.Canvas(form), r.Location, new Point(r.Right, r.Bottom));
+        }
+
+        [Fact]
+        public void AnimatedGifWithADrawingIsSavedAsAnAnimatedGif()
+        {
+            string gif = Ui.Picture(".gif", 100, 100, Color.Red, Color.Lime, Color.Yellow);
+            string saved = NewPath(".gif");
+            using (MainForm form = Ui.Start(gif))
+            {
+                Canvas canvas = Ui.Canvas(form);
+                Rectangle image = canvas.LayerList[0].LayerArea;
+                DrawRectangle(form, new Rectangle(image.X + 10, image.Y + 10, 30, 30));
+                Ui.ChooseFile(saved);
+                Ui.Call(form, "tsmiSaveAs_Click", form, EventArgs.Empty);
+            }
+            using (Image back = Image.FromFile(saved))
+            {
+                Assert.Equal(3, back.GetFrameCount(FrameDimension.Time));
+                Assert.Equal(new Size(100, 100), back.Size);
+                Color[] expected = { Color.Red, Color.Lime, Color.Yellow };
+                for (int i = 0; i < 3; i++)
+                {
+                    back.SelectActiveFrame(FrameDimension.Time, i);
+                    Bitmap frame = new Bitmap(back);
+                    Assert.True(frame.GetPixel(80, 80).G > 200 == (expected[i].G > 200));
+                    Assert.True(frame.GetPixel(80, 80).R > 200 == (expected[i].R > 200));
+                    Assert.True(frame.GetPixel(25, 25).B > 200);
+                }
+            }
+        }
+
+        [Fact]
+        public void StillDrawingIsSavedInEachFormat()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+                foreach (string ext in new[] { ".gif", ".jpg", ".bmp", ".png" })
+                {
+                    string path = NewPath(ext);
+                    Ui.Call(form, "Save", path, true);
+                    using (Bitmap back = new Bitmap(path))
+                    {
+                        Assert.Equal(new Size(62, 42), back.Size);
+                        Color centre = back.GetPixel(30, 20);
+                        Assert.True(centre.B > 200 && centre.R < 60, ext + " " + centre);
+                    }
+                    if (ext == ".gif")
+                        using (Image gif = Image.FromFile(path))
+                            Assert.InRange(gif.Palette.Entries.Length, 2, 256);
+                }
+            }
+        }
+
+        [Fact]
+        public void SaveOverTheOpenedFileAsksFirstAlsoFromCtrlS()
+        {
+            string png = Ui.Picture(".png", 50, 50, Color.Red);
+            DateTime written = File.GetLastWriteTimeUtc(png);
+            using (MainForm form = Ui.Start(png))
+            {
+                DrawRectangle(form, new Rectangle(0, 0, 10, 10));
+                Ui.Answer(false);
+                Ui.Call(form, "Form3_KeyDown", form, new KeyEventArgs(Keys.Control | Keys.S));
+                Assert.Equal(written, File.GetLastWriteTimeUtc(png));
+
+                System.Threading.Thread.Sleep(1100);
+                Ui.Answer(true);
+                Ui.Call(form, "tsmiSave_Click", form, EventArgs.Empty);
+                Assert.NotEqual(written, File.GetLastWriteTimeUtc(png));
+                using (Image gif = Image.FromFile(png))
+                    Assert.Equal(ImageFormat.Png, gif.RawFormat);
+            }
+        }
+
+        [Fact]
+        public void PreviewShowsTheEmoticonAndAClickOnItCopiesIt()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+                Clipboard.Clear();
+                Image shown = null;
+                Ui.WhenShown("PreviewForm", f =>
+                {
+                    shown = Ui.Get<PictureBox>(f, "pictureBox1").Image;
+                    Ui.Call(Ui.Get<PictureBox>(f, "pictureBox1"), "OnClick", EventArgs.Empty);
+                    f.Close();
+                });
+                Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "preview");
+                Assert.Equal(new Size(62, 42), shown.Size);
+                Assert.True(Ui.ClipboardHasPicture());
+                Assert.True(File.Exists(Ui.Get<string>(form, "tempFilePath")));
+            }
+        }
+
+        [Fact]
+        public void ApplyCopiesAndKeepsEditingWhileOkCopiesAndCloses()
+        {
+            MainForm form = Ui.Start();
+            Canvas canvas = Ui.Canvas(form);
+            DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+            Clipboard.Clear();
+            Ui.Call(form, "btnApply_Click", form, EventArgs.Empty);
+            Assert.True(Ui.ClipboardHasPicture());
+            Assert.False(form.IsDisposed);
+            Assert.Equal(LayerType.EMOTION, canvas.LayerList.Single().Type);
+            Assert.Equal(new Size(62, 42), canvas.EmotionImage.Size);
+
+            DrawRectangle(form, new Rectangle(0, 0, 10, 10));
+            Clipboard.Clear();
+            Ui.Call(form, "btnOK_Click", form, EventArgs.Empty);
+            Assert.True(Ui.ClipboardHasPicture());
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void SaveAsNewEmoticonStoresItInTheBoxAndReloadsTheCanvas()
+        {
+            string box = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "QBox", "涂鸦");
+            using (MainForm form = Ui.Start())
+            {
+                Canvas canvas = Ui.Canvas(form);
+                DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+                Ui.Call(form, "tsmiSaveToBox_Click", form, EventArgs.Empty);
+                string stored = Path.Combine(box, Path.GetFileName(Ui.Get<string>(form, "tempFilePath")));
+                Assert.True(File.Exists(stored));
+                File.Delete(stored);
+                Assert.Equal(LayerType.EMOTION, canvas.LayerList.Single().Type);
+                Assert.Equal(new Size(62, 42), canvas.EmotionImage.Size);
+            }
+        }
+    }
+}
