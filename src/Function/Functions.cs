@@ -456,8 +456,9 @@ namespace EmotionGraffiti.Function
             MemoryStream msManor = null;
             try
             {
-                // FileShare.ReadWrite lets the file open while another process still has it open.
-                fs = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                // Read access with FileShare.ReadWrite lets the file open while another reader, such as
+                // a picture box still loading it, has it open.
+                fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 // The cast limits files to int.MaxValue bytes.
                 int FileLen = (int)fs.Length;
                 imgSource = new byte[FileLen];
