@@ -828,6 +828,7 @@ namespace EmotionGraffiti.Forms
             this.Controls.Add(this.sharpSettingPanl1);
             this.DoubleBuffered = true;
             this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.Name = "MainForm";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "涂鸦表情 1.0";
