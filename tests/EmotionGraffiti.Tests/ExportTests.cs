@@ -87,8 +87,12 @@ namespace EmotionGraffiti.Tests
             using (MainForm form = Ui.Start(png))
             {
                 DrawRectangle(form, new Rectangle(0, 0, 10, 10));
-                Ui.Answer(false);
-                Ui.Call(form, "Form3_KeyDown", form, new KeyEventArgs(Keys.Control | Keys.S));
+                bool asked = false;
+                Ui.WhenShown("Dialog", f => { asked = true; Ui.Get<Button>(f, "btnCancel").PerformClick(); });
+                Ui.Canvas(form).Focus();
+                System.Diagnostics.Process.Start("xdotool", "key ctrl+s");
+                Ui.Pump(1500);
+                Assert.True(asked);
                 Assert.Equal(written, File.GetLastWriteTimeUtc(png));
 
                 System.Threading.Thread.Sleep(1100);
