@@ -49,21 +49,12 @@ namespace EmotionGraffiti.Tools
 
         public override void Activate()
         {
-            TargetCanvas.ActiveLayer(null);
-            TargetCanvas.MouseDown += new MouseEventHandler(OnMouseDown);
-            TargetCanvas.MouseMove += new MouseEventHandler(OnMouseMove);
-            TargetCanvas.MouseUp += new MouseEventHandler(OnMouseUp);
-            TargetCanvas.Paint += new PaintEventHandler(OnPaint);
-            TargetCanvas.Cursor = Functions.GetCursor("Pencil");
+            HookCanvas(new PaintEventHandler(OnPaint), Functions.GetCursor("Pencil"));
         }
 
         public override void Deactivate()
         {
-            TargetCanvas.MouseDown -= new MouseEventHandler(OnMouseDown);
-            TargetCanvas.MouseMove -= new MouseEventHandler(OnMouseMove);
-            TargetCanvas.MouseUp -= new MouseEventHandler(OnMouseUp);
-            TargetCanvas.Paint -= new PaintEventHandler(OnPaint);
-            TargetCanvas.Cursor = Cursors.Default;
+            UnhookCanvas(new PaintEventHandler(OnPaint));
         }
 
         protected override void OnMouseMove(object sender, MouseEventArgs e)

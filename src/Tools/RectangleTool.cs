@@ -20,21 +20,12 @@ namespace EmotionGraffiti.Tools
 
         public override void Activate()
         {
-            TargetCanvas.ActiveLayer(null);
-            TargetCanvas.MouseDown += new MouseEventHandler(OnMouseDown);
-            TargetCanvas.MouseMove += new MouseEventHandler(OnMouseMove);
-            TargetCanvas.MouseUp += new MouseEventHandler(OnMouseUp);
-            TargetCanvas.Paint += new PaintEventHandler(OnPaint);
-            TargetCanvas.Cursor = Functions.GetCursor("Cross");
+            HookCanvas(new PaintEventHandler(OnPaint), Functions.GetCursor("Cross"));
         }
 
         public override void Deactivate()
         {
-            TargetCanvas.MouseDown -= new MouseEventHandler(OnMouseDown);
-            TargetCanvas.MouseMove -= new MouseEventHandler(OnMouseMove);
-            TargetCanvas.MouseUp -= new MouseEventHandler(OnMouseUp);
-            TargetCanvas.Paint -= new PaintEventHandler(OnPaint);
-            TargetCanvas.Cursor = Cursors.Default;
+            UnhookCanvas(new PaintEventHandler(OnPaint));
         }
 
         protected override void OnMouseDown(object sender, MouseEventArgs e)

@@ -81,5 +81,30 @@ namespace EmotionGraffiti.Tools
             this.LeftButtonDown = false;
         }
     }
+
+    /// <summary>
+    /// 取消画布上的选中，把鼠标和绘制事件挂到画布上并换上工具的鼠标指针
+    /// </summary>
+    protected void HookCanvas(PaintEventHandler paint, Cursor cursor)
+    {
+        TargetCanvas.ActiveLayer(null);
+        TargetCanvas.MouseDown += new MouseEventHandler(OnMouseDown);
+        TargetCanvas.MouseMove += new MouseEventHandler(OnMouseMove);
+        TargetCanvas.MouseUp += new MouseEventHandler(OnMouseUp);
+        TargetCanvas.Paint += paint;
+        TargetCanvas.Cursor = cursor;
+    }
+
+    /// <summary>
+    /// 从画布上摘下HookCanvas挂上的事件，恢复默认鼠标指针
+    /// </summary>
+    protected void UnhookCanvas(PaintEventHandler paint)
+    {
+        TargetCanvas.MouseDown -= new MouseEventHandler(OnMouseDown);
+        TargetCanvas.MouseMove -= new MouseEventHandler(OnMouseMove);
+        TargetCanvas.MouseUp -= new MouseEventHandler(OnMouseUp);
+        TargetCanvas.Paint -= paint;
+        TargetCanvas.Cursor = Cursors.Default;
+    }
   }
 }
