@@ -144,7 +144,7 @@ namespace EmotionGraffiti.Controls
         }
         protected override void OnPaint(PaintEventArgs e)
         {
-            e.Graphics.DrawImage(bubblesImage, 0, 0, this.Width, this.Height);
+            e.Graphics.DrawImage(bubblesImage, 0, 0, bubblesImage.Width, bubblesImage.Height);
             if (!this.Enabled)
             {
                 // A translucent white wash (alpha 80) greys out the tiles while disabled.

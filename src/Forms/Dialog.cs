@@ -51,18 +51,18 @@ namespace EmotionGraffiti.Forms
 
         public static System.Windows.Forms.DialogResult Show(string message, Form owner)
         {
-            Dialog d = new Dialog(message, DialogType.TIPS, owner);
-            return d.ShowDialog();
+            using (Dialog d = new Dialog(message, DialogType.TIPS, owner))
+                return d.ShowDialog();
         }
         public static System.Windows.Forms.DialogResult Show(string message, DialogType type, Form owner)
         {
-            Dialog d = new Dialog(message, type, owner);
-            return d.ShowDialog();
+            using (Dialog d = new Dialog(message, type, owner))
+                return d.ShowDialog();
         }
         public static System.Windows.Forms.DialogResult Show(string message, int milliseconds, Form owner)
         {
-            Dialog d = new Dialog(message, DialogType.TIPS, milliseconds, owner);
-            return d.ShowDialog();
+            using (Dialog d = new Dialog(message, DialogType.TIPS, milliseconds, owner))
+                return d.ShowDialog();
         }
         #endregion
 

@@ -1413,6 +1413,7 @@ namespace EmotionGraffiti.Forms
             tsBtnRedo.Enabled = he.CanRedo;
             // Undo and redo also make the cache out of date. The button states follow the history.
             saved = false;
+            ChangeButtonState(emotionCanvas.LayerList.Count > 0);
         }
 
 
@@ -1529,7 +1530,7 @@ namespace EmotionGraffiti.Forms
         #region
         private void Form3_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Control)
+            if (e.Control && tsBtnSave.Enabled)
             {
                 switch (e.KeyCode)
                 {

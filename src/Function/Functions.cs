@@ -556,6 +556,8 @@ namespace EmotionGraffiti.Function
         #endregion
 
         #region 获取随机文件名
+        // One generator for every call, so names asked for within the same millisecond differ.
+        static Random random = new Random();
         /// <summary>
         /// 获取随机文件名
         /// </summary>
@@ -570,14 +572,11 @@ namespace EmotionGraffiti.Function
             }
             // No extension is added here. Callers append one, as SaveImage does.
             string fileName = Path.Combine(dirpath, DateTime.Now.ToString("yyyyMMddHHmm_"));
-            // The seed is the current millisecond (0 to 999), so at most 1000 distinct suffixes
-            // exist within the same minute.
-            Random r = new Random(DateTime.Now.Millisecond);
             for (int i = 0; i < 6; i++)
             {
                 // Next excludes its upper bound, so each character is '_', '`' or a letter from
                 // 'a' to 'y'.
-                fileName += ((char)r.Next('_', 'z'));
+                fileName += ((char)random.Next('_', 'z'));
             }
             return fileName;
         }

@@ -207,7 +207,7 @@ namespace EmotionGraffiti.Tools {
 				TargetCanvas.Invalidate();
 			} else if (e.Button == MouseButtons.Right) {	// in order to edit existing layer
 				editLayer = TargetCanvas.GetLayerByPoint(e.Location);
-				if (editLayer.Type == LayerType.TEXT) {
+				if (editLayer != null && editLayer.Type == LayerType.TEXT) {
 					TextLayer layer = editLayer as TextLayer;
 					// Hides the layer while it is being edited so the old text is not drawn under
 					// the box. CheckEdit shows it again or removes it.

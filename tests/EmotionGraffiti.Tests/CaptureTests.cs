@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -46,15 +47,17 @@ namespace EmotionGraffiti.Tests
             using (MainForm form = Ui.Start())
             {
                 Canvas canvas = Ui.Canvas(form);
-                Ui.WhenShown("RecordForm", f => Ui.After(300, () =>
+                Ui.WhenShown("RecordForm", f =>
                 {
                     Press(f, "btnCamera");
-                    Ui.After(1500, () =>
+                    // Stops once a few frames are in, and confirms once the clip is written and shown.
+                    PictureBox preview = Ui.Get<PictureBox>(f, "picCap");
+                    Ui.When(() => Ui.Get<List<Image>>(f, "recImg").Count >= 3, () =>
                     {
                         Press(f, "btnStop");
-                        Ui.After(1500, () => Press(f, "btnOK"));
+                        Ui.When(() => Ui.Get<Button>(f, "btnOK").Visible && preview.Image != preview.InitialImage, () => Press(f, "btnOK"));
                     });
-                }));
+                });
                 Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "record");
 
                 Image clip = canvas.EmotionImage;
@@ -76,8 +79,8 @@ namespace EmotionGraffiti.Tests
                 // A click without dragging picks the whole screen.
                 Process.Start("sh", "-c \"sleep 1; xdotool click 1\"");
                 Ui.Call(form, "btnCapture_Click", form, EventArgs.Empty);
-                Ui.Pump(2500);
                 Canvas canvas = Ui.Canvas(form);
+                Ui.PumpUntil(() => canvas.LayerList.Count > 0);
                 ImageLayer shot = Assert.IsType<ImageLayer>(canvas.LayerList.Single());
                 Assert.Equal(Screen.PrimaryScreen.Bounds.Size, shot.LayerImage.Size);
                 Assert.Equal(FormWindowState.Normal, form.WindowState);

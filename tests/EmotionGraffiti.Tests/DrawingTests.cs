@@ -154,6 +154,8 @@ namespace EmotionGraffiti.Tests
                 Ui.Get<ColorButton>(panel, "cbForeColor").ForeColor = Color.Red;
                 Ui.Get<ComboBox>(panel, "cmbFontSize").SelectedItem = 20;
                 TextBox box = canvas.Controls.OfType<TextBox>().Single();
+                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 40, 60, 0));
+                Assert.False(box.Visible);
 
                 Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 60, 0));
                 Assert.True(box.Visible);

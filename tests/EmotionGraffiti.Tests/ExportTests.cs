@@ -91,8 +91,7 @@ namespace EmotionGraffiti.Tests
                 Ui.WhenShown("Dialog", f => { asked = true; Ui.Get<Button>(f, "btnCancel").PerformClick(); });
                 Ui.Canvas(form).Focus();
                 System.Diagnostics.Process.Start("xdotool", "key ctrl+s");
-                Ui.Pump(1500);
-                Assert.True(asked);
+                Assert.True(Ui.PumpUntil(() => asked));
                 Assert.Equal(written, File.GetLastWriteTimeUtc(png));
 
                 System.Threading.Thread.Sleep(1100);
@@ -101,6 +100,22 @@ namespace EmotionGraffiti.Tests
                 Assert.NotEqual(written, File.GetLastWriteTimeUtc(png));
                 using (Image gif = Image.FromFile(png))
                     Assert.Equal(ImageFormat.Png, gif.RawFormat);
+            }
+        }
+
+        [Fact]
+        public void ShortcutsSaveOnlyWhenTheCanvasHoldsSomething()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                string path = NewPath(".png");
+                Ui.ChooseFile(path);
+                KeyEventArgs ctrlB = new KeyEventArgs(Keys.Control | Keys.B);
+                Ui.Call(form, "Form3_KeyDown", form, ctrlB);
+                Assert.False(File.Exists(path));
+                DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+                Ui.Call(form, "Form3_KeyDown", form, ctrlB);
+                Assert.True(File.Exists(path));
             }
         }
 
@@ -120,7 +135,7 @@ namespace EmotionGraffiti.Tests
                 });
                 Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "preview");
                 Assert.Equal(new Size(62, 42), shown.Size);
-                Assert.True(Ui.ClipboardHasPicture());
+                Assert.True(Ui.PumpUntil(Ui.ClipboardHasPicture));
                 Assert.True(File.Exists(Ui.Get<string>(form, "tempFilePath")));
             }
         }
@@ -133,7 +148,7 @@ namespace EmotionGraffiti.Tests
             DrawRectangle(form, new Rectangle(20, 20, 60, 40));
             Clipboard.Clear();
             Ui.Call(form, "btnApply_Click", form, EventArgs.Empty);
-            Assert.True(Ui.ClipboardHasPicture());
+            Assert.True(Ui.PumpUntil(Ui.ClipboardHasPicture));
             Assert.False(form.IsDisposed);
             Assert.Equal(LayerType.EMOTION, canvas.LayerList.Single().Type);
             Assert.Equal(new Size(62, 42), canvas.EmotionImage.Size);
@@ -141,7 +156,7 @@ namespace EmotionGraffiti.Tests
             DrawRectangle(form, new Rectangle(0, 0, 10, 10));
             Clipboard.Clear();
             Ui.Call(form, "btnOK_Click", form, EventArgs.Empty);
-            Assert.True(Ui.ClipboardHasPicture());
+            Assert.True(Ui.PumpUntil(Ui.ClipboardHasPicture));
             Assert.True(form.IsDisposed);
         }
 

@@ -37,16 +37,26 @@ namespace EmotionGraffiti.Tests
             {
                 Canvas canvas = Ui.Canvas(form);
                 BubblePanl panel = Ui.Get<BubblePanl>(form, "bubblePanl1");
-                Assert.Equal(4, Ui.Get<List<Bubble>>(panel, "bubbleList").Count);
-                Rectangle tile = Ui.Get<List<Rectangle>>(panel, "bubbleFrames")[1];
-                Point centre = new Point(tile.X + 12, tile.Y + 12);
-                Ui.Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, centre.X, centre.Y, 0));
-                Assert.True(panel.picPreview.Visible);
-                Assert.NotNull(panel.picPreview.Img);
+                List<Bubble> bubbles = Ui.Get<List<Bubble>>(panel, "bubbleList");
+                Assert.Equal(4, bubbles.Count);
+                // Each thumbnail is drawn where hovering it previews its own bubble.
+                Bitmap shown = new Bitmap(panel.Width, panel.Height);
+                panel.DrawToBitmap(shown, new Rectangle(Point.Empty, panel.Size));
+                Point centre = Point.Empty;
+                for (int i = 0; i < 4; i++)
+                {
+                    Rectangle tile = Ui.Get<List<Rectangle>>(panel, "bubbleFrames")[i];
+                    centre = new Point(tile.X + 12, tile.Y + 12);
+                    Assert.Equal(((Bitmap)bubbles[i].BubbleThumb).GetPixel(10, 10).ToArgb(), shown.GetPixel(centre.X, centre.Y).ToArgb());
+                    Ui.Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, centre.X, centre.Y, 0));
+                    Assert.True(panel.picPreview.Visible);
+                    Assert.Same(bubbles[i].BubbleImg, panel.picPreview.Img);
+                }
 
                 Ui.Call(panel, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0));
                 ImageLayer bubble = Assert.IsType<ImageLayer>(canvas.LayerList.Single());
                 Assert.Equal(LayerType.BUBBLE, bubble.Type);
+                Assert.Same(bubbles[3].BubbleImg, bubble.LayerImage);
                 Assert.Same(bubble, canvas.ActivedLayer);
 
                 Rectangle before = bubble.LayerArea;
@@ -194,10 +204,15 @@ namespace EmotionGraffiti.Tests
                 ToolStrip menu = Ui.Get<ToolStrip>(form, "menu");
                 ToolStripButton undo = Ui.Get<ToolStripButton>(form, "tsBtnUndo");
                 ToolStripButton redo = Ui.Get<ToolStripButton>(form, "tsBtnRedo");
+                ToolStripButton save = Ui.Get<ToolStripButton>(form, "tsBtnSave");
                 Assert.False(undo.Enabled);
 
                 Ui.Tool(form, "rectangle");
                 Ui.Drag(canvas, new Point(10, 10), new Point(50, 50));
+                Ui.ClickItem(menu, "undo");
+                Assert.False(save.Enabled);
+                Ui.ClickItem(menu, "redo");
+                Assert.True(save.Enabled);
                 Ui.Tool(form, "select");
                 Ui.Call(canvas, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0));
                 Ui.Call(form, "tsmiRotateR90_Click", form, System.EventArgs.Empty);
@@ -205,7 +220,7 @@ namespace EmotionGraffiti.Tests
                 Assert.Empty(canvas.LayerList);
                 Assert.True(undo.Enabled);
                 Assert.False(redo.Enabled);
-                Assert.False(Ui.Get<ToolStripButton>(form, "tsBtnSave").Enabled);
+                Assert.False(save.Enabled);
 
                 for (int i = 0; i < 3; i++) Ui.ClickItem(menu, "undo");
                 Assert.Empty(canvas.LayerList);

@@ -61,6 +61,13 @@ namespace EmotionGraffiti.Tests
         }
 
         [Fact]
+        public void TempFileNamesAskedForTogetherDiffer()
+        {
+            // Apply, preview and the emoticon box write two temp files one right after the other.
+            Assert.NotEqual(Functions.GetRandomFileName(), Functions.GetRandomFileName());
+        }
+
+        [Fact]
         public void ChatRichEditFormatGivesItsFilePath()
         {
             Assert.Equal(@"C:\face\a b.gif", Functions.GetFPathFormQQFmt("<EditElement type=\"1\" FilePath=\"C:\\face\\a b.gif\" shortcut=\"\">"));

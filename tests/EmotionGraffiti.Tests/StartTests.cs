@@ -79,11 +79,12 @@ namespace EmotionGraffiti.Tests
             Point grip = form.PointToScreen(new Point(150, 12));
             Process.Start("xdotool", string.Format("mousemove {0} {1} mousedown 1 sleep 0.3 mousemove {2} {3} sleep 0.3 mouseup 1",
                 grip.X, grip.Y, grip.X + 40, grip.Y + 30));
-            Ui.Pump(1500);
-            Assert.Equal(new Point(start.X + 40, start.Y + 30), form.Location);
+            Point moved = new Point(start.X + 40, start.Y + 30);
+            Ui.PumpUntil(() => form.Location == moved);
+            Assert.Equal(moved, form.Location);
 
             Ui.Call(form, "btnMin_Click", form, EventArgs.Empty);
-            Ui.Pump(300);
+            Ui.PumpUntil(() => form.WindowState == FormWindowState.Minimized);
             Assert.Equal(FormWindowState.Minimized, form.WindowState);
 
             string kept = Functions.GetRandomFileName() + ".jpg";

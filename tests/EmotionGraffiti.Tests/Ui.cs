@@ -33,23 +33,37 @@ namespace EmotionGraffiti.Tests
 
         public static void Pump(int ms = 100)
         {
+            PumpUntil(() => false, ms);
+        }
+
+        /// <summary>Pumps events until the condition holds or the deadline passes; returns the condition.</summary>
+        public static bool PumpUntil(Func<bool> done, int ms = 5000)
+        {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
-            do { Application.DoEvents(); System.Threading.Thread.Sleep(10); } while (DateTime.Now < end);
+            while (!done() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            return done();
+        }
+
+        /// <summary>Acts as soon as the condition holds, or once the deadline passes, inside whatever message loop is running then (for modal dialogs).</summary>
+        public static void When(Func<bool> ready, Action act, int ms = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                if (!ready() && DateTime.Now < end) return;
+                timer.Stop();
+                timer.Dispose();
+                act();
+            };
+            timer.Start();
         }
 
         /// <summary>Acts on the first open form of the given type name as soon as it shows (for modal dialogs).</summary>
         public static void WhenShown(string typeName, Action<Form> act)
         {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible);
-                if (f == null) return;
-                timer.Stop();
-                timer.Dispose();
-                act(f);
-            };
-            timer.Start();
+            Form f = null;
+            When(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible)) != null, () => act(f), int.MaxValue);
         }
 
         /// <summary>Clicks a tool strip item the way the strip does: its ItemClicked event.</summary>
