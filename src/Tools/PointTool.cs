@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EmotionGraffiti.Controls;
 using EmotionGraffiti.Function;
-using EmotionGraffiti.Layers;
 
 namespace EmotionGraffiti.Tools
 {
@@ -76,16 +75,7 @@ namespace EmotionGraffiti.Tools
                 Rectangle area = GetStrokeArea();
                 if (!area.IsEmpty)
                 {
-                    area.Inflate(offset, offset);
-                    Bitmap image = new Bitmap(area.Width, area.Height);
-                    using (Graphics g = Graphics.FromImage(image))
-                    {
-                        g.TranslateTransform(-area.X, -area.Y);
-                        DrawStroke(g);
-                    }
-                    ImageLayer layer = new ImageLayer(image, LayerType.IMAGE);
-                    layer.LayerArea = area;
-                    TargetCanvas.AddLayer(layer);
+                    AddDrawnLayer(area, offset, DrawStroke);
                 }
             }
             base.OnMouseUp(sender, e);

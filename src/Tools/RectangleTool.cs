@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using EmotionGraffiti.Controls;
 using EmotionGraffiti.Function;
-using EmotionGraffiti.Layers;
 
 namespace EmotionGraffiti.Tools
 {
@@ -39,17 +38,7 @@ namespace EmotionGraffiti.Tools
         {
             if (this.LeftButtonDown && SharpRect.Width > 0 && SharpRect.Height > 0)
             {
-                Rectangle area = SharpRect;
-                area.Inflate(offset, offset);
-                Bitmap image = new Bitmap(area.Width, area.Height);
-                using (Graphics g = Graphics.FromImage(image))
-                {
-                    g.TranslateTransform(-area.X, -area.Y);
-                    DrawSharp(g);
-                }
-                ImageLayer layer = new ImageLayer(image, LayerType.IMAGE);
-                layer.LayerArea = area;
-                TargetCanvas.AddLayer(layer);
+                AddDrawnLayer(SharpRect, offset, DrawSharp);
             }
             base.OnMouseUp(sender, e);
             TargetCanvas.Invalidate();

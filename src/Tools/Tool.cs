@@ -4,6 +4,7 @@ using System.Drawing;
 
 using DirectX.Capture;
 using EmotionGraffiti.Controls;
+using EmotionGraffiti.Layers;
 
 namespace EmotionGraffiti.Tools
 {
@@ -93,6 +94,23 @@ namespace EmotionGraffiti.Tools
         TargetCanvas.MouseUp += new MouseEventHandler(OnMouseUp);
         TargetCanvas.Paint += paint;
         TargetCanvas.Cursor = cursor;
+    }
+
+    /// <summary>
+    /// 把area四边各放宽margin后画出的内容做成一张图片，作为图层加入画布
+    /// </summary>
+    protected void AddDrawnLayer(Rectangle area, int margin, System.Action<Graphics> draw)
+    {
+        area.Inflate(margin, margin);
+        Bitmap image = new Bitmap(area.Width, area.Height);
+        using (Graphics g = Graphics.FromImage(image))
+        {
+            g.TranslateTransform(-area.X, -area.Y);
+            draw(g);
+        }
+        ImageLayer layer = new ImageLayer(image, LayerType.IMAGE);
+        layer.LayerArea = area;
+        TargetCanvas.AddLayer(layer);
     }
 
     /// <summary>
