@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -32,6 +33,11 @@ namespace EmotionGraffiti.Components
 
         private void processGifControl1_ProcessFinished(EventArgs e)
         {
+            // 写文件出错时以 Abort 关闭，调用者据此知道文件没有写成。
+            if (((AsyncCompletedEventArgs)e).Error != null)
+            {
+                this.DialogResult = DialogResult.Abort;
+            }
             this.Close();
         }
     }

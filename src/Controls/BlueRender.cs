@@ -15,11 +15,15 @@ namespace EmotionGraffiti.Controls {
         /// pixels taken off the height, so it does not cover the menu border.
         /// </summary>
         protected override void OnRenderImageMargin(ToolStripRenderEventArgs e) {
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(204, 233, 251)), new Rectangle(2, 2, e.AffectedBounds.Width, e.AffectedBounds.Height - 4));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(204, 233, 251))) {
+                e.Graphics.FillRectangle(brush, new Rectangle(2, 2, e.AffectedBounds.Width, e.AffectedBounds.Height - 4));
+            }
         }
 
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e) {
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), e.AffectedBounds);
+            using (SolidBrush brush = new SolidBrush(Color.White)) {
+                e.Graphics.FillRectangle(brush, e.AffectedBounds);
+            }
         }
 
         /// <summary>
@@ -28,7 +32,9 @@ namespace EmotionGraffiti.Controls {
         /// </summary>
         protected override void OnRenderMenuItemBackground(ToolStripItemRenderEventArgs e) {
             if (e.Item.Selected) {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(204, 233, 251)), e.Item.Bounds);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(204, 233, 251))) {
+                    e.Graphics.FillRectangle(brush, e.Item.Bounds);
+                }
             }
         }
     }

@@ -100,6 +100,8 @@ namespace EmotionGraffiti.Controls
             {
                 bubbleFrames = new List<Rectangle>();
             }
+            // Each call lays the grid out afresh for the current size.
+            bubbleFrames.Clear();
             // The grid is 9 columns by 2 rows of 24px tiles on a 25px pitch, so 224x49 px; in a
             // 234x57 panel it starts at (5, 4).
             int x0 = (this.Width - 224) / 2;
@@ -119,6 +121,7 @@ namespace EmotionGraffiti.Controls
         {
             InitializeBubbleFrame();
             int total = bubbleList.Count;
+            if (bubblesImage != null) bubblesImage.Dispose();
             bubblesImage = new Bitmap(this.Width, this.Height);
             int x; int y;
             Graphics g = Graphics.FromImage(bubblesImage);
@@ -148,7 +151,8 @@ namespace EmotionGraffiti.Controls
             if (!this.Enabled)
             {
                 // A translucent white wash (alpha 80) greys out the tiles while disabled.
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(80, Color.White)), e.ClipRectangle);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(80, Color.White)))
+                    e.Graphics.FillRectangle(brush, e.ClipRectangle);
             }
         }
         protected override void OnMouseLeave(EventArgs e)
@@ -164,6 +168,8 @@ namespace EmotionGraffiti.Controls
         {
             base.OnResize(e);
             InitializeBubbleFrame();
+            // The cached tiles are redrawn in the new layout once the bubbles are loaded.
+            if (bubblesImage != null && Width > 0 && Height > 0) InitBubblesImage();
             this.Invalidate();
         }
         protected override void OnMouseMove(MouseEventArgs e)

@@ -293,6 +293,10 @@ namespace EmotionGraffiti.Controls
         /// </summary>
         private void CreateBackImage()
         {
+            if (backImage != null)
+            {
+                backImage.Dispose();
+            }
             backImage = new Bitmap(blockSize * 2, blockSize * 2);
             using (Graphics backGraphics = Graphics.FromImage(backImage))
             {
@@ -515,10 +519,12 @@ namespace EmotionGraffiti.Controls
                         GraphicsUnit.Pixel);
                     if (addWaterMark)
                     {
-                        Bitmap wmImage = new Bitmap(Properties.Resources.sy);
-                        if (wmImage.Width <= image.Width && wmImage.Height <= image.Height)
+                        using (Bitmap wmImage = new Bitmap(Properties.Resources.sy))
                         {
-                            imageGraphics.DrawImage(wmImage, new Point(width - wmImage.Width, height - wmImage.Height));
+                            if (wmImage.Width <= image.Width && wmImage.Height <= image.Height)
+                            {
+                                imageGraphics.DrawImage(wmImage, new Point(width - wmImage.Width, height - wmImage.Height));
+                            }
                         }
                     }
                 }
@@ -578,13 +584,15 @@ namespace EmotionGraffiti.Controls
 
                 if (addWaterMark)
                 {
-                    Bitmap wmImage = new Bitmap(Properties.Resources.sy);
-                    if (wmImage.Width <= image.Width && wmImage.Height <= image.Height)
+                    using (Bitmap wmImage = new Bitmap(Properties.Resources.sy))
                     {
-                        // Restoring drops the translation, so the watermark sits in output
-                        // coordinates 1 px in from the bottom-right corner.
-                        imageGraphics.Restore(state);
-                        imageGraphics.DrawImage(wmImage, new Point(width - wmImage.Width - 1, height - wmImage.Height - 1));
+                        if (wmImage.Width <= image.Width && wmImage.Height <= image.Height)
+                        {
+                            // Restoring drops the translation, so the watermark sits in output
+                            // coordinates 1 px in from the bottom-right corner.
+                            imageGraphics.Restore(state);
+                            imageGraphics.DrawImage(wmImage, new Point(width - wmImage.Width - 1, height - wmImage.Height - 1));
+                        }
                     }
                 }
             }

@@ -91,6 +91,10 @@ namespace EmotionGraffiti.Controls
             // This builds the cached image of the whole button. Every property or state that
             // changes its look calls this again, and OnPaint only copies the result.
             Rectangle rec = ClientRectangle;
+            if (colorImage != null)
+            {
+                colorImage.Dispose();
+            }
             colorImage = new Bitmap(Width, Height);
             using (Graphics g = Graphics.FromImage(colorImage))
             {
@@ -143,7 +147,10 @@ namespace EmotionGraffiti.Controls
                     // color, which extends it one pixel right and down.
                     if (BorderWidth <= 1)
                     {
-                        g.DrawRectangle(new Pen(brush, 1.0f), rec);
+                        using (Pen pen = new Pen(brush, 1.0f))
+                        {
+                            g.DrawRectangle(pen, rec);
+                        }
                     }
                 }
             }
@@ -178,11 +185,13 @@ namespace EmotionGraffiti.Controls
             base.OnClick(e);
             // The dialog starts from the shown color. A confirmed choice goes through ForeColor,
             // whose change handler rebuilds the image, and Cancel leaves it unchanged.
-            ColorDialog cDlg = new ColorDialog();
-            cDlg.Color = ForeColor;
-            if (cDlg.ShowDialog() == DialogResult.OK)
+            using (ColorDialog cDlg = new ColorDialog())
             {
-                ForeColor = cDlg.Color;
+                cDlg.Color = ForeColor;
+                if (cDlg.ShowDialog() == DialogResult.OK)
+                {
+                    ForeColor = cDlg.Color;
+                }
             }
         }
 
@@ -205,6 +214,31 @@ namespace EmotionGraffiti.Controls
             base.OnForeColorChanged(e);
             InitColorImage();
             Invalidate();
+        }
+
+        /// <summary>
+        /// 背景色が変更したとき
+        /// </summary>
+        /// <param name="e">EventArgs</param>
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            InitColorImage();
+            Invalidate();
+        }
+
+        /// <summary>
+        /// サイズが変更したとき
+        /// </summary>
+        /// <param name="e">EventArgs</param>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            // An empty size has no image to build; the next real size builds it.
+            if (Width > 0 && Height > 0)
+            {
+                InitColorImage();
+            }
         }
 
         /// <summary>

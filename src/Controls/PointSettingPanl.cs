@@ -77,7 +77,8 @@ namespace EmotionGraffiti.Controls
         }
         public PointSettingPanl(PointTool pTool):this()
         {
-            pointTool = pTool;
+            // Goes through Tool, so the given tool takes the panel's shown colour and size.
+            Tool = pTool;
         }
 
         /// <summary>

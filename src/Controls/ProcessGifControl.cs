@@ -32,37 +32,38 @@ namespace EmotionGraffiti.Controls
         public bool StartProcess(List<Image> gifImages, string outputFile, int delay)
         {
             this.Visible = true;
-            BinaryWriter binWriter = new BinaryWriter(new FileStream(outputFile, FileMode.Create, System.IO.FileAccess.ReadWrite));
-
-            // GIF89a signature. It must be the first six bytes of the file.
-            byte[] header = { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a' };
-
-            binWriter.Write(header);
-
-            for (int i = 0; i < gifImages.Count; i++)
+            using (BinaryWriter binWriter = new BinaryWriter(new FileStream(outputFile, FileMode.Create, System.IO.FileAccess.ReadWrite)))
             {
-                GifClass gif = new GifClass();
-                gif.LoadGifPicture(new Bitmap(gifImages[i]));
-                // The logical screen descriptor and the loop block are written once, after the
-                // header and before the first frame. Every later frame contributes only its own
-                // blocks.
-                if (i == 0)
-                {
-                    binWriter.Write(gif.m_ScreenDescriptor.ToArray());
-                    binWriter.Write(GifCreator.CreateLoopBlock());
-                }
-                // Integer division, so 100 gives 10, 95 gives 9, and any delay below 10 gives 0.
-                binWriter.Write(GifCreator.CreateGraphicControlExtensionBlock(delay / 10));
-                binWriter.Write(gif.m_ImageDescriptor.ToArray());
-                binWriter.Write(gif.m_ColorTable.ToArray());
-                binWriter.Write(gif.m_ImageData.ToArray());
-                this.Refresh();
-            }
+                // GIF89a signature. It must be the first six bytes of the file.
+                byte[] header = { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a' };
 
-            // ';' is the GIF trailer. It is written after the last frame and before the stream is
-            // closed.
-            binWriter.Write((Byte)';');
-            binWriter.Close();
+                binWriter.Write(header);
+
+                for (int i = 0; i < gifImages.Count; i++)
+                {
+                    GifClass gif = new GifClass();
+                    using (Bitmap frame = new Bitmap(gifImages[i]))
+                        gif.LoadGifPicture(frame);
+                    // The logical screen descriptor and the loop block are written once, after the
+                    // header and before the first frame. Every later frame contributes only its own
+                    // blocks.
+                    if (i == 0)
+                    {
+                        binWriter.Write(gif.m_ScreenDescriptor.ToArray());
+                        binWriter.Write(GifCreator.CreateLoopBlock());
+                    }
+                    // Integer division, so 100 gives 10, 95 gives 9, and any delay below 10 gives 0.
+                    binWriter.Write(GifCreator.CreateGraphicControlExtensionBlock(delay / 10));
+                    binWriter.Write(gif.m_ImageDescriptor.ToArray());
+                    binWriter.Write(gif.m_ColorTable.ToArray());
+                    binWriter.Write(gif.m_ImageData.ToArray());
+                    this.Refresh();
+                }
+
+                // ';' is the GIF trailer. It is written after the last frame; the using block closes
+                // the stream, also when a frame fails.
+                binWriter.Write((Byte)';');
+            }
             this.progressControl1.Value = 100;
             lblInfo.Text = "处理完成";
             this.Visible = false;
@@ -111,32 +112,34 @@ namespace EmotionGraffiti.Controls
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            BinaryWriter binWriter = new BinaryWriter(new FileStream(saveFileName, FileMode.Create, System.IO.FileAccess.ReadWrite));
-            byte[] header = { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a' };
-
-            binWriter.Write(header);
-
-            for (int i = 0; i < images.Count; i++)
+            using (BinaryWriter binWriter = new BinaryWriter(new FileStream(saveFileName, FileMode.Create, System.IO.FileAccess.ReadWrite)))
             {
-                GifClass gif = new GifClass();
-                gif.LoadGifPicture(new Bitmap(images[i]));
-                if (i == 0)
-                {
-                    binWriter.Write(gif.m_ScreenDescriptor.ToArray());
-                    binWriter.Write(GifCreator.CreateLoopBlock());
-                }
-                binWriter.Write(GifCreator.CreateGraphicControlExtensionBlock(delay / 10));
-                binWriter.Write(gif.m_ImageDescriptor.ToArray());
-                binWriter.Write(gif.m_ColorTable.ToArray());
-                binWriter.Write(gif.m_ImageData.ToArray());
-                // Reported before the frame counts as done. For 4 frames this gives 0, 25, 50 and
-                // 75, then 100 after the file is closed. With zero images the loop is skipped, so
-                // there is no division by zero.
-                this.backgroundWorker1.ReportProgress(i * 100 / images.Count);
-            }
+                byte[] header = { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a' };
 
-            binWriter.Write((Byte)';');
-            binWriter.Close();
+                binWriter.Write(header);
+
+                for (int i = 0; i < images.Count; i++)
+                {
+                    GifClass gif = new GifClass();
+                    using (Bitmap frame = new Bitmap(images[i]))
+                        gif.LoadGifPicture(frame);
+                    if (i == 0)
+                    {
+                        binWriter.Write(gif.m_ScreenDescriptor.ToArray());
+                        binWriter.Write(GifCreator.CreateLoopBlock());
+                    }
+                    binWriter.Write(GifCreator.CreateGraphicControlExtensionBlock(delay / 10));
+                    binWriter.Write(gif.m_ImageDescriptor.ToArray());
+                    binWriter.Write(gif.m_ColorTable.ToArray());
+                    binWriter.Write(gif.m_ImageData.ToArray());
+                    // Reported before the frame counts as done. For 4 frames this gives 0, 25, 50 and
+                    // 75, then 100 after the file is closed. With zero images the loop is skipped, so
+                    // there is no division by zero.
+                    this.backgroundWorker1.ReportProgress(i * 100 / images.Count);
+                }
+
+                binWriter.Write((Byte)';');
+            }
             this.backgroundWorker1.ReportProgress(100);
         }
 
@@ -151,12 +154,15 @@ namespace EmotionGraffiti.Controls
             this.Refresh();
         }
 
+        /// <summary>
+        /// The completion args are passed on, so a handler finds a failed write in their Error.
+        /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.Visible = false;
             if (ProcessFinished != null)
             {
-                ProcessFinished(EventArgs.Empty);
+                ProcessFinished(e);
             }
         }
     }

@@ -297,7 +297,10 @@ namespace EmotionGraffiti.Controls
                 Point textStart = new Point((Width - 4 - textSize.Width) / 2,
                     yStart < 2 ? 2 : yStart);
 
-                g.DrawString(labelText, Font, new SolidBrush(labelColor), textStart);
+                using (SolidBrush brush = new SolidBrush(labelColor))
+                {
+                    g.DrawString(labelText, Font, brush, textStart);
+                }
             }
         }
         #endregion
@@ -309,7 +312,12 @@ namespace EmotionGraffiti.Controls
         private void DrawBackImage()
         {
             // The bitmap is replaced only when missing, or when both dimensions are nonzero and
-            // differ from it. While either dimension is 0 the existing bitmap is kept and redrawn.
+            // differ from it. While either dimension is 0 nothing is drawn and the existing
+            // bitmap is kept, since a gradient brush cannot be made for an empty rectangle.
+            if (Width <= 0 || Height <= 0)
+            {
+                return;
+            }
             if (backImg == null
                 || (Width > 0 && Height > 0 && backImg.Size != Size))
             {

@@ -58,18 +58,24 @@ namespace EmotionGraffiti.Controls
         public SharpSettingPanl(SharpTool sTool)
             : this()
         {
-            // This sets the field rather than Tool, so InitTool and BringToFront do not run here.
-            this.sharpTool = sTool;
+            // Goes through Tool, so the given tool takes the panel's current choices.
+            this.Tool = sTool;
         }
 
         private void cbBorderColor_ForeColorChanged(object sender, EventArgs e)
         {
-            this.sharpTool.BorderColor = this.cbBorderColor.ForeColor;
+            if (this.sharpTool != null)
+            {
+                this.sharpTool.BorderColor = this.cbBorderColor.ForeColor;
+            }
         }
 
         private void cbFillColor_ForeColorChanged(object sender, EventArgs e)
         {
-            this.sharpTool.FillColor = this.cbFillColor.ForeColor;
+            if (this.sharpTool != null)
+            {
+                this.sharpTool.FillColor = this.cbFillColor.ForeColor;
+            }
         }
 
         private void cmbBorderWidth_SelectedIndexChanged(object sender, EventArgs e)
@@ -82,7 +88,10 @@ namespace EmotionGraffiti.Controls
 
         private void chkBorder_CheckedChanged(object sender, EventArgs e)
         {
-            this.sharpTool.HasBorder = this.chkBorder.Checked;
+            if (this.sharpTool != null)
+            {
+                this.sharpTool.HasBorder = this.chkBorder.Checked;
+            }
             this.checkChecked();
         }
 
@@ -91,7 +100,10 @@ namespace EmotionGraffiti.Controls
         /// </summary>
         private void chkFill_CheckedChanged(object sender, EventArgs e)
         {
-            this.sharpTool.IsFill = this.chkFill.Checked;
+            if (this.sharpTool != null)
+            {
+                this.sharpTool.IsFill = this.chkFill.Checked;
+            }
             this.checkChecked();
         }
         /// <summary>
@@ -103,7 +115,10 @@ namespace EmotionGraffiti.Controls
             if (!this.chkBorder.Checked && !this.chkFill.Checked)
             {
                 this.chkBorder.Checked = true;
-                this.sharpTool.HasBorder = true;
+                if (this.sharpTool != null)
+                {
+                    this.sharpTool.HasBorder = true;
+                }
             }
         }
     }

@@ -13,7 +13,7 @@ namespace EmotionGraffiti.Forms
     {
         #region Variable
         Color borderColor = Color.FromArgb(130, 145, 166);
-        Color infoColor = Color.FromArgb(117, 158, 202);
+        Color infoColor = Color.FromArgb(54, 158, 213);
         #endregion
 
         #region 构造函数

@@ -887,8 +887,10 @@ namespace EmotionGraffiti.Forms
         private MemoryStream copyMemoryStream(MemoryStream stream)
         {
             MemoryStream newStream = new MemoryStream();
-            // WriteTo copies the whole buffer, whatever the source's current position is.
+            // WriteTo copies the whole buffer, whatever the source's current position is. The copy
+            // is rewound so an image can be read from its start.
             stream.WriteTo(newStream);
+            newStream.Position = 0;
             return newStream;
         }
 
@@ -907,8 +909,7 @@ namespace EmotionGraffiti.Forms
             fileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             if (fileDialog.ShowDialog() == DialogResult.OK)
             {
-                Save(fileDialog.FileName, true);
-                return true;
+                return Save(fileDialog.FileName, true);
             }
             return false;
         }
@@ -918,7 +919,8 @@ namespace EmotionGraffiti.Forms
         /// </summary>
         /// <param name="filePath"></param>
         /// <param name="checkExt"></param>
-        private void Save(string filePath, bool checkExt)
+        /// <returns>false-文件没有写成</returns>
+        private bool Save(string filePath, bool checkExt)
         {
             // When checkExt is false the output is GIF, whatever the file name says.
             string ext = ".gif";
@@ -940,7 +942,12 @@ namespace EmotionGraffiti.Forms
                     if (frameList.Count > 1)
                     {
                         ProcessGifDialog dialog = new ProcessGifDialog(frameList, filePath);
-                        dialog.ShowDialog();
+                        // Abort means the file could not be written, so no success may follow.
+                        if (dialog.ShowDialog() == DialogResult.Abort)
+                        {
+                            Dialog.Show("文件保存失败！", DialogType.INFORMATION, this);
+                            return false;
+                        }
                     }
                     else
                     {
@@ -955,13 +962,14 @@ namespace EmotionGraffiti.Forms
                     SaveImage(frameList[0].Image, filePath, ImageFormat.Bmp);
                     break;
                 case ".jpg":
+                case ".jpeg":
                     SaveImage(frameList[0].Image, filePath, ImageFormat.Jpeg);
                     break;
                 case ".png":
                     SaveImage(frameList[0].Image, filePath, ImageFormat.Png);
                     break;
             }
-
+            return true;
         }
 
         /// <summary>
@@ -1010,13 +1018,15 @@ namespace EmotionGraffiti.Forms
             }
             else
             {
-                Bitmap baseBit = new Bitmap(img);
-                using (Graphics g = Graphics.FromImage(baseBit))
+                using (Bitmap baseBit = new Bitmap(img))
                 {
-                    g.Clear(Color.White);
-                    g.DrawImage(img, new Point(0, 0));
+                    using (Graphics g = Graphics.FromImage(baseBit))
+                    {
+                        g.Clear(Color.White);
+                        g.DrawImage(img, new Point(0, 0));
+                    }
+                    baseBit.Save(savePath, format);
                 }
-                baseBit.Save(savePath, format);
             }
         }
 
@@ -1103,6 +1113,8 @@ namespace EmotionGraffiti.Forms
                     emotionCanvas.CanvasHistory.Redo();
                     break;
                 case "preview":
+                    // An open edit is committed first, so it clears saved and shows in the preview.
+                    emotionCanvas.UpdateAllEdit();
                     // While saved is true, the cached stream and temp file still match the canvas,
                     // so nothing is rendered again.
                     if (saved)
@@ -1130,6 +1142,8 @@ namespace EmotionGraffiti.Forms
 
         private void btnApply_Click(object sender, System.EventArgs e)
         {
+            // An open edit is committed first, so it clears saved and is applied too.
+            emotionCanvas.UpdateAllEdit();
             if (saved)
             {
                 btnApply.Enabled = false;
@@ -1157,6 +1171,8 @@ namespace EmotionGraffiti.Forms
 
         private void btnOK_Click(object sender, System.EventArgs e)
         {
+            // An open edit is committed first, so it clears saved and is copied too.
+            emotionCanvas.UpdateAllEdit();
             // When saved is true, tempFilePath already holds the watermarked file from an earlier
             // preview or apply.
             if (!saved)
@@ -1176,8 +1192,8 @@ namespace EmotionGraffiti.Forms
             {
                 if (Dialog.Show("是否覆盖原文件？", DialogType.QUERY,this) == DialogResult.OK)
                 {
-                    Save(openFilePath, true);
-                    Dialog.Show("文件保存成功！", 800, this);
+                    if (Save(openFilePath, true))
+                        Dialog.Show("文件保存成功！", 800, this);
                 }
             }
             else
@@ -1199,6 +1215,8 @@ namespace EmotionGraffiti.Forms
 
         private void tsmiSaveToBox_Click(object sender, EventArgs e)
         {
+            // An open edit is committed first; it clears saved, so the box gets it too.
+            emotionCanvas.UpdateAllEdit();
             string tip = string.Empty;
 
             if (saved)
@@ -1215,12 +1233,13 @@ namespace EmotionGraffiti.Forms
                     tip = Functions.SaveToBox("涂鸦", "新建", tempFilePath);
                 }
             }
-            // An empty tip is taken as success, and the canvas is reloaded from imgStream.
+            // An empty tip after a store is taken as success, and the canvas is reloaded from
+            // imgStream. With nothing stored (no layers) nothing is reloaded.
             if (tip != string.Empty)
             {
                 Dialog.Show(tip, DialogType.INFORMATION, this);
             }
-            else
+            else if (saved)
             {
                 emotionCanvas.EmotionImage = Image.FromStream(copyMemoryStream(imgStream));
             }
@@ -1495,11 +1514,12 @@ namespace EmotionGraffiti.Forms
             Graphics g = e.Graphics;
 
             g.InterpolationMode = InterpolationMode.High;
-            Bitmap iconBit = Icon.ToBitmap();
-            g.DrawImage(iconBit, new Rectangle(9, 6, 16, 16), new Rectangle(0, 0, iconBit.Width, iconBit.Height), GraphicsUnit.Pixel);
+            using (Bitmap iconBit = Icon.ToBitmap())
+                g.DrawImage(iconBit, new Rectangle(9, 6, 16, 16), new Rectangle(0, 0, iconBit.Width, iconBit.Height), GraphicsUnit.Pixel);
 
             using (SolidBrush brush = new SolidBrush(Color.FromArgb(58, 70, 85)))
-                g.DrawString(this.Text, new System.Drawing.Font(this.Font.FontFamily, this.Font.Size, FontStyle.Bold), brush, new PointF(30, 8));
+            using (Font font = new System.Drawing.Font(this.Font.FontFamily, this.Font.Size, FontStyle.Bold))
+                g.DrawString(this.Text, font, brush, new PointF(30, 8));
         }
 
         private void Form3_SizeChanged(object sender, EventArgs e)

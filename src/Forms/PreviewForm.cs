@@ -38,14 +38,14 @@ namespace EmotionGraffiti.Forms
 
         public static void Show(string imageLocation)
         {
-            PreviewForm preView = new PreviewForm(imageLocation);
-            preView.ShowDialog();
+            using (PreviewForm preView = new PreviewForm(imageLocation))
+                preView.ShowDialog();
         }
 
         public static void Show(Image sourceImage, string imgPath)
         {
-            PreviewForm preView = new PreviewForm(sourceImage, imgPath);
-            preView.ShowDialog();
+            using (PreviewForm preView = new PreviewForm(sourceImage, imgPath))
+                preView.ShowDialog();
         }
 
 

@@ -202,6 +202,8 @@ namespace EmotionGraffiti.Forms
         private void btnReRec_Click(object sender, EventArgs e)
         {
             captureImage = null;
+            foreach (Image frame in recImg)
+                frame.Dispose();
             recImg.Clear();
             ChangeButtonState(RecordState.DEFAULT);
             CapType = CaptureType.NONE;
@@ -249,9 +251,12 @@ namespace EmotionGraffiti.Forms
             // only the outer frame.
             if (trackerActived)
             {
-                Region frmregion = new Region(picCap.ClientRectangle);
-                frmregion.Xor(cutRect);
-                e.Graphics.FillRegion(new SolidBrush(Color.FromArgb(180, Color.White)), frmregion);
+                using (Region frmregion = new Region(picCap.ClientRectangle))
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(180, Color.White)))
+                {
+                    frmregion.Xor(cutRect);
+                    e.Graphics.FillRegion(brush, frmregion);
+                }
             }
         }
 
@@ -280,7 +285,9 @@ namespace EmotionGraffiti.Forms
                     {
                         // Every frame is cut with the same box, then the GIF is written again over
                         // recordFilePath.
-                        recImg[i] = CutImage(recImg[i], cutRect);
+                        Image frame = recImg[i];
+                        recImg[i] = CutImage(frame, cutRect);
+                        frame.Dispose();
                     }
                     if (processGifControl1.StartProcess(recImg, recordFilePath,200))
                     {

@@ -625,6 +625,10 @@ namespace EmotionGraffiti.Function
             {
                 ariaTemp = layer.LayerArea;
                 ariaTemp.Intersect(baseRect);
+                // A layer wholly outside baseRect leaves nothing to cover; its empty
+                // intersection would stand at the origin.
+                if (ariaTemp.IsEmpty)
+                    continue;
                 if (ariaTemp.X < rect.X)
                 {
                     // Width is set before X so the right edge stays where it was. Example: X 10
@@ -655,9 +659,10 @@ namespace EmotionGraffiti.Function
             // Images are scaled only when they overflow baseRect. Smaller ones keep their size.
             if (img.Width > baseRect.Width || img.Height > baseRect.Height)
             {
-                // The longer side is fitted to baseRect and the other is scaled in proportion
-                // using integer division. Example: 200 x 100 in a 100 x 100 area gives 100 x 50.
-                if (img.Width > img.Height)
+                // The side that is longer relative to baseRect is fitted to it and the other is
+                // scaled in proportion using integer division. Example: 200 x 100 in a 100 x 100
+                // area gives 100 x 50, and 150 x 120 in a 200 x 100 area gives 125 x 100.
+                if (img.Width * baseRect.Height > img.Height * baseRect.Width)
                 {
                     rect.Width = baseRect.Width;
                     rect.Height = baseRect.Width * img.Height / img.Width;

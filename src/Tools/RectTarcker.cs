@@ -101,8 +101,9 @@ namespace EmotionGraffiti.Tools
         {
             if (this.leftMouseDown)
             {
-                // A default cursor means the press began outside the frame, so nothing is dragged.
-                if (this.targetControl.Cursor == Cursors.Default)
+                // The remembered cursor means the press began outside the frame, so nothing is
+                // dragged.
+                if (this.targetControl.Cursor == this.currentCursor)
                 {
                     return;
                 }

@@ -170,12 +170,13 @@ namespace EmotionGraffiti.Tools {
 						layer.LayerArea = txtBox.Bounds;
                         TargetCanvas.AddLayer(layer);
 					}
-					txtBox.Text = "";
 				} else {
 					if (editLayer != null) {
 						TargetCanvas.RemoveLayer(editLayer);
 					}
 				}
+				// Blank text is cleared too, so the next box opens empty.
+				txtBox.Text = "";
 				editLayer = null;
 				txtBox.Visible = false;
 

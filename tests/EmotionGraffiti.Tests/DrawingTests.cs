@@ -145,6 +145,29 @@ namespace EmotionGraffiti.Tests
         }
 
         [Fact]
+        public void SettingsPanelsTakeChoicesBeforeAToolIsBoundAndColourButtonsFollowTheirHost()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                SharpSettingPanl panel = Ui.Get<SharpSettingPanl>(form, "sharpSettingPanl1");
+                Ui.Get<CheckBox>(panel, "chkFill").Checked = true;
+                Ui.Get<CheckBox>(panel, "chkBorder").Checked = false;
+                Ui.Get<ColorButton>(panel, "cbFillColor").ForeColor = Color.Blue;
+                Ui.Get<ColorButton>(panel, "cbBorderColor").ForeColor = Color.Red;
+                Ui.Tool(form, "rectangle");
+                Ui.Drag(Ui.Canvas(form), new Point(20, 20), new Point(60, 60));
+                Assert.Equal(Color.Blue.ToArgb(), PixelAt(Drawn(Ui.Canvas(form)), 21, 21).ToArgb());
+
+                ColorButton button = Ui.Get<ColorButton>(panel, "cbFillColor");
+                button.Size = new Size(20, 20);
+                button.BackColor = Color.Yellow;
+                Bitmap image = Ui.Get<Bitmap>(button, "colorImage");
+                Assert.Equal(button.Size, image.Size);
+                Assert.Equal(Color.Yellow.ToArgb(), image.GetPixel(1, 1).ToArgb());
+            }
+        }
+
+        [Fact]
         public void TextIsTypedPlacedAndEditedAgainByRightClick()
         {
             using (MainForm form = StartWithTool("text"))
@@ -176,6 +199,14 @@ namespace EmotionGraffiti.Tests
                 Assert.Empty(canvas.LayerList);
                 Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "undo");
                 Assert.Same(layer, canvas.LayerList.Single());
+
+                // A blank text places nothing, and the next box opens empty.
+                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 120, 0));
+                box.Text = "   ";
+                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 150, 150, 0));
+                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 120, 0));
+                Assert.True(box.Visible);
+                Assert.Equal("", box.Text);
             }
         }
     }

@@ -62,7 +62,7 @@ namespace EmotionGraffiti.Tests
             using (MainForm form = Ui.Start())
             {
                 DrawRectangle(form, new Rectangle(20, 20, 60, 40));
-                foreach (string ext in new[] { ".gif", ".jpg", ".bmp", ".png" })
+                foreach (string ext in new[] { ".gif", ".jpg", ".jpeg", ".bmp", ".png" })
                 {
                     string path = NewPath(ext);
                     Ui.Call(form, "Save", path, true);
@@ -77,6 +77,24 @@ namespace EmotionGraffiti.Tests
                             Assert.InRange(gif.Palette.Entries.Length, 2, 256);
                 }
             }
+        }
+
+        [Fact]
+        public void AnimatedGifThatCannotBeWrittenIsNotTakenAsSaved()
+        {
+            string gif = Ui.Picture(".gif", 40, 40, Color.Red, Color.Lime);
+            string saved = Path.Combine(NewPath(""), "missing", "x.gif");
+            using (MainForm form = Ui.Start(gif))
+            {
+                bool told = false;
+                Ui.WhenShown("Dialog", f => { told = true; Ui.Get<Button>(f, "btnOK").PerformClick(); });
+                Assert.Equal(false, Ui.Call(form, "Save", saved, true));
+                Assert.True(told);
+            }
+
+            // The export bar survives its container shrinking to nothing.
+            using (ProcessGifControl control = new ProcessGifControl())
+                Ui.Get<ProgressControl>(control, "progressControl1").Width = 0;
         }
 
         [Fact]
@@ -174,6 +192,28 @@ namespace EmotionGraffiti.Tests
                 File.Delete(stored);
                 Assert.Equal(LayerType.EMOTION, canvas.LayerList.Single().Type);
                 Assert.Equal(new Size(62, 42), canvas.EmotionImage.Size);
+            }
+            // A text still being typed after a preview goes into the box too.
+            using (MainForm form = Ui.Start())
+            {
+                Canvas canvas = Ui.Canvas(form);
+                DrawRectangle(form, new Rectangle(20, 20, 60, 40));
+                Ui.WhenShown("PreviewForm", f => f.Close());
+                Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "preview");
+                Ui.Tool(form, "text");
+                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 150, 150, 0));
+                canvas.Controls.OfType<TextBox>().Single().Text = "hi";
+                Ui.Call(form, "tsmiSaveToBox_Click", form, EventArgs.Empty);
+                string stored = Path.Combine(box, Path.GetFileName(Ui.Get<string>(form, "tempFilePath")));
+                using (Image back = Image.FromFile(stored))
+                    Assert.NotEqual(new Size(62, 42), back.Size);
+                File.Delete(stored);
+            }
+            // On a canvas that holds nothing, nothing is stored or reloaded.
+            using (MainForm form = Ui.Start())
+            {
+                Ui.Call(form, "tsmiSaveToBox_Click", form, EventArgs.Empty);
+                Assert.Empty(Ui.Canvas(form).LayerList);
             }
         }
     }

@@ -78,6 +78,23 @@ namespace EmotionGraffiti.Tests
         }
 
         [Fact]
+        public void BubbleTilesFollowAResizedPanel()
+        {
+            using (MainForm form = Ui.Start())
+            {
+                BubblePanl panel = Ui.Get<BubblePanl>(form, "bubblePanl1");
+                List<Bubble> bubbles = Ui.Get<List<Bubble>>(panel, "bubbleList");
+                panel.Size = new Size(300, 80);
+                Assert.Equal(panel.Size, Ui.Get<Bitmap>(panel, "bubblesImage").Size);
+                // The grid is centred anew: the first tile now starts at (38, 15).
+                Image clicked = null;
+                panel.OnBubbleClick += be => clicked = be.BubbleImg;
+                Ui.Call(panel, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 17, 0));
+                Assert.Same(bubbles[0].BubbleImg, clicked);
+            }
+        }
+
+        [Fact]
         public void SelectToolPicksTheTopmostLayerAndDeleteRemovesIt()
         {
             using (MainForm form = Ui.Start())

@@ -33,6 +33,7 @@ namespace EmotionGraffiti.Tests
             Image wide = new Bitmap(200, 100);
             Assert.Equal(new Rectangle(0, 50, 100, 50), Functions.CalcImageArea(wide, new Rectangle(0, 0, 100, 100), ContentAlignment.BottomCenter));
             Assert.Equal(new Rectangle(25, 35, 50, 30), Functions.CalcImageArea(new Bitmap(50, 30), new Rectangle(0, 0, 100, 100), ContentAlignment.MiddleCenter));
+            Assert.Equal(new Rectangle(0, 0, 125, 100), Functions.CalcImageArea(new Bitmap(150, 120), new Rectangle(0, 0, 200, 100), ContentAlignment.TopLeft));
 
             List<Layer> layers = new List<Layer>
             {
