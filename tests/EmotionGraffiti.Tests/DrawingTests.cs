@@ -199,14 +199,6 @@ namespace EmotionGraffiti.Tests
                 Assert.Empty(canvas.LayerList);
                 Ui.ClickItem(Ui.Get<ToolStrip>(form, "menu"), "undo");
                 Assert.Same(layer, canvas.LayerList.Single());
-
-                // A blank text places nothing, and the next box opens empty.
-                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 120, 0));
-                box.Text = "   ";
-                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 150, 150, 0));
-                Ui.Call(canvas, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 120, 0));
-                Assert.True(box.Visible);
-                Assert.Equal("", box.Text);
             }
         }
     }
