@@ -832,11 +832,11 @@ namespace EmotionGraffiti.Forms
             this.Name = "MainForm";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "涂鸦表情 1.0";
-            this.Paint += new PaintEventHandler(this.Form3_Paint);
-            this.SizeChanged += new EventHandler(this.Form3_SizeChanged);
+            this.Paint += new PaintEventHandler(this.MainForm_Paint);
+            this.SizeChanged += new EventHandler(this.MainForm_SizeChanged);
             this.Shown += new EventHandler(this.MainForm_Shown);
-            this.FormClosed += new FormClosedEventHandler(this.Form3_FormClosed);
-            this.KeyDown += new KeyEventHandler(this.Form3_KeyDown);
+            this.FormClosed += new FormClosedEventHandler(this.MainForm_FormClosed);
+            this.KeyDown += new KeyEventHandler(this.MainForm_KeyDown);
             this.cmSave.ResumeLayout(false);
             this.menu.ResumeLayout(false);
             this.menu.PerformLayout();
@@ -1509,7 +1509,7 @@ namespace EmotionGraffiti.Forms
 
         #endregion
 
-        private void Form3_Paint(object sender, PaintEventArgs e)
+        private void MainForm_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
 
@@ -1522,7 +1522,7 @@ namespace EmotionGraffiti.Forms
                 g.DrawString(this.Text, font, brush, new PointF(30, 8));
         }
 
-        private void Form3_SizeChanged(object sender, EventArgs e)
+        private void MainForm_SizeChanged(object sender, EventArgs e)
         {
             if (isCapture)
             {
@@ -1548,7 +1548,7 @@ namespace EmotionGraffiti.Forms
 
 
         #region
-        private void Form3_KeyDown(object sender, KeyEventArgs e)
+        private void MainForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Control && tsBtnSave.Enabled)
             {
@@ -1564,7 +1564,7 @@ namespace EmotionGraffiti.Forms
             }
         }
 
-        private void Form3_FormClosed(object sender, FormClosedEventArgs e)
+        private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Temp files live in a "temp" folder under the program directory.
             string tempPath = Path.Combine(Application.StartupPath, "temp");

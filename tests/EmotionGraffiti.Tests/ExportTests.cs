@@ -129,10 +129,10 @@ namespace EmotionGraffiti.Tests
                 string path = NewPath(".png");
                 Ui.ChooseFile(path);
                 KeyEventArgs ctrlB = new KeyEventArgs(Keys.Control | Keys.B);
-                Ui.Call(form, "Form3_KeyDown", form, ctrlB);
+                Ui.Call(form, "MainForm_KeyDown", form, ctrlB);
                 Assert.False(File.Exists(path));
                 DrawRectangle(form, new Rectangle(20, 20, 60, 40));
-                Ui.Call(form, "Form3_KeyDown", form, ctrlB);
+                Ui.Call(form, "MainForm_KeyDown", form, ctrlB);
                 Assert.True(File.Exists(path));
             }
         }
