@@ -46,7 +46,7 @@ namespace EmotionGraffiti.Forms
         private ContextMenuStrip cmSave;
         private Controls.PointSettingPanl pointSettingPanl1;
         private Controls.SharpSettingPanl sharpSettingPanl1;
-        private ToolStripMenuItem tsmiFlipH;
+        private ToolStripMenuItem tsmiFlipV;
         private ToolStripButton tsBtnBrush;
         private Controls.MenuBar menu;
         private ToolStripButton tsBtnOpen;
@@ -56,7 +56,7 @@ namespace EmotionGraffiti.Forms
         private ToolStripButton tsBtnUndo;
         private ToolStripButton tsBtnRedo;
         private ToolStripButton tsBtnPreview;
-        private ToolStripMenuItem tsmiFlipV;
+        private ToolStripMenuItem tsmiFlipH;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripMenuItem tsmiRotate180;
         private ContextMenuStrip cmRotate;
@@ -150,7 +150,7 @@ namespace EmotionGraffiti.Forms
             this.tsmiSaveToBox = new ToolStripMenuItem();
             this.pointSettingPanl1 = new Controls.PointSettingPanl();
             this.sharpSettingPanl1 = new Controls.SharpSettingPanl();
-            this.tsmiFlipH = new ToolStripMenuItem();
+            this.tsmiFlipV = new ToolStripMenuItem();
             this.tsBtnBrush = new ToolStripButton();
             this.menu = new Controls.MenuBar();
             this.tsBtnOpen = new ToolStripButton();
@@ -160,7 +160,7 @@ namespace EmotionGraffiti.Forms
             this.tsBtnUndo = new ToolStripButton();
             this.tsBtnRedo = new ToolStripButton();
             this.tsBtnPreview = new ToolStripButton();
-            this.tsmiFlipV = new ToolStripMenuItem();
+            this.tsmiFlipH = new ToolStripMenuItem();
             this.toolStripSeparator1 = new ToolStripSeparator();
             this.tsmiRotate180 = new ToolStripMenuItem();
             this.cmRotate = new ContextMenuStrip(this.components);
@@ -490,16 +490,16 @@ namespace EmotionGraffiti.Forms
             this.sharpSettingPanl1.TabIndex = 30;
             this.sharpSettingPanl1.Tool = null;
             // 
-            // tsmiFlipH
+            // tsmiFlipV
             // 
-            this.tsmiFlipH.AutoSize = false;
-            this.tsmiFlipH.Image = Resources.flipv;
-            this.tsmiFlipH.Name = "tsmiFlipH";
-            this.tsmiFlipH.Padding = new Padding(0);
-            this.tsmiFlipH.ShowShortcutKeys = false;
-            this.tsmiFlipH.Size = new Size(136, 20);
-            this.tsmiFlipH.Text = "垂直翻转";
-            this.tsmiFlipH.Click += new EventHandler(this.tsmiFlipH_Click);
+            this.tsmiFlipV.AutoSize = false;
+            this.tsmiFlipV.Image = Resources.flipv;
+            this.tsmiFlipV.Name = "tsmiFlipV";
+            this.tsmiFlipV.Padding = new Padding(0);
+            this.tsmiFlipV.ShowShortcutKeys = false;
+            this.tsmiFlipV.Size = new Size(136, 20);
+            this.tsmiFlipV.Text = "垂直翻转";
+            this.tsmiFlipV.Click += new EventHandler(this.tsmiFlipV_Click);
             // 
             // tsBtnBrush
             // 
@@ -632,16 +632,16 @@ namespace EmotionGraffiti.Forms
             this.tsBtnPreview.Text = "preview";
             this.tsBtnPreview.ToolTipText = "预览当前表情";
             // 
-            // tsmiFlipV
+            // tsmiFlipH
             // 
-            this.tsmiFlipV.AutoSize = false;
-            this.tsmiFlipV.Image = Resources.fliph;
-            this.tsmiFlipV.Name = "tsmiFlipV";
-            this.tsmiFlipV.Padding = new Padding(0);
-            this.tsmiFlipV.ShowShortcutKeys = false;
-            this.tsmiFlipV.Size = new Size(136, 20);
-            this.tsmiFlipV.Text = "水平翻转";
-            this.tsmiFlipV.Click += new EventHandler(this.tsmiFlipV_Click);
+            this.tsmiFlipH.AutoSize = false;
+            this.tsmiFlipH.Image = Resources.fliph;
+            this.tsmiFlipH.Name = "tsmiFlipH";
+            this.tsmiFlipH.Padding = new Padding(0);
+            this.tsmiFlipH.ShowShortcutKeys = false;
+            this.tsmiFlipH.Size = new Size(136, 20);
+            this.tsmiFlipH.Text = "水平翻转";
+            this.tsmiFlipH.Click += new EventHandler(this.tsmiFlipH_Click);
             // 
             // toolStripSeparator1
             // 
@@ -669,8 +669,8 @@ namespace EmotionGraffiti.Forms
             this.tsmiRotateR90,
             this.tsmiRotate180,
             this.toolStripSeparator1,
-            this.tsmiFlipV,
-            this.tsmiFlipH});
+            this.tsmiFlipH,
+            this.tsmiFlipV});
             this.cmRotate.Name = "contextMenuStrip1";
             this.cmRotate.ShowItemToolTips = false;
             this.cmRotate.Size = new Size(137, 110);
@@ -1358,17 +1358,16 @@ namespace EmotionGraffiti.Forms
             RotateFlip(RotateFlipType.Rotate180FlipNone);
         }
 
-        private void tsmiFlipV_Click(object sender, EventArgs e)
+        private void tsmiFlipH_Click(object sender, EventArgs e)
         {
-            // RotateNoneFlipX mirrors left to right. This matches the item text "水平翻转", which is
-            // horizontal, regardless of the handler's name.
+            // RotateNoneFlipX mirrors left to right, as the item text "水平翻转" (horizontal) says.
             RotateFlip(RotateFlipType.RotateNoneFlipX);
         }
 
-        private void tsmiFlipH_Click(object sender, EventArgs e)
+        private void tsmiFlipV_Click(object sender, EventArgs e)
         {
-            // Rotate180FlipX gives the same result as RotateNoneFlipY, an upside-down mirror. This
-            // matches the item text "垂直翻转", which is vertical.
+            // Rotate180FlipX gives the same result as RotateNoneFlipY, an upside-down mirror, as the
+            // item text "垂直翻转" (vertical) says.
             RotateFlip(RotateFlipType.Rotate180FlipX);
         }
 

@@ -140,9 +140,9 @@ namespace EmotionGraffiti.Tests
 
                 ImageLayer split = AddImage(canvas, new Rectangle(0, 0, 40, 40), Color.Red, Color.Blue);
                 canvas.ActiveLayer(split);
-                Ui.Call(form, "tsmiFlipV_Click", form, System.EventArgs.Empty);
-                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)split.LayerImage).GetPixel(5, 5).ToArgb());
                 Ui.Call(form, "tsmiFlipH_Click", form, System.EventArgs.Empty);
+                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)split.LayerImage).GetPixel(5, 5).ToArgb());
+                Ui.Call(form, "tsmiFlipV_Click", form, System.EventArgs.Empty);
                 Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)split.LayerImage).GetPixel(5, 35).ToArgb());
                 Ui.Call(form, "tsmiRotate180_Click", form, System.EventArgs.Empty);
                 Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)split.LayerImage).GetPixel(35, 5).ToArgb());
@@ -161,7 +161,7 @@ namespace EmotionGraffiti.Tests
                 canvas.ActiveLayer(text);
                 Bitmap expected = Render(text);
 
-                string[] steps = { "tsmiRotateR90_Click", "tsmiFlipV_Click", "tsmiRotateL90_Click", "tsmiFlipH_Click", "tsmiRotateR90_Click" };
+                string[] steps = { "tsmiRotateR90_Click", "tsmiFlipH_Click", "tsmiRotateL90_Click", "tsmiFlipV_Click", "tsmiRotateR90_Click" };
                 RotateFlipType[] types = { RotateFlipType.Rotate90FlipNone, RotateFlipType.RotateNoneFlipX, RotateFlipType.Rotate270FlipNone,
                     RotateFlipType.Rotate180FlipX, RotateFlipType.Rotate90FlipNone };
                 for (int i = 0; i < steps.Length; i++)
