@@ -54,13 +54,13 @@ namespace EmotionGraffiti.Controls
         #region
         internal class MenuRenderer : ToolStripProfessionalRenderer
         {
-            private Image pressedImage;
             private Image hoverImage;
+            private Image pressedImage;
 
-            internal MenuRenderer(Image pressImg, Image hoverImg)
+            internal MenuRenderer(Image hoverImg, Image pressImg)
             {
-                pressedImage = pressImg;
                 hoverImage = hoverImg;
+                pressedImage = pressImg;
             }
 
             protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
@@ -69,9 +69,9 @@ namespace EmotionGraffiti.Controls
                     // Both checks can pass at once. The image for Pressed is then drawn over the
                     // one for Selected.
                     if (e.Item.Selected)
-                        e.Graphics.DrawImage(pressedImage, new Rectangle(0, 0, e.Item.Width, e.Item.Height));
-                    if (e.Item.Pressed)
                         e.Graphics.DrawImage(hoverImage, new Rectangle(0, 0, e.Item.Width, e.Item.Height));
+                    if (e.Item.Pressed)
+                        e.Graphics.DrawImage(pressedImage, new Rectangle(0, 0, e.Item.Width, e.Item.Height));
             }
 
             protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
