@@ -91,7 +91,7 @@ namespace EmotionGraffiti.Controls
             picPreview.Location = new System.Drawing.Point(125, 211);
             picPreview.Size = new System.Drawing.Size(118, 117);
             picPreview.Visible = false;
-            picPreview.BackgroundImage = (Image)Resources.bubbleViewBorder;
+            picPreview.BackgroundImage = Resources.bubbleViewBorder;
         }
 
         private void InitializeBubbleFrame()
@@ -124,8 +124,7 @@ namespace EmotionGraffiti.Controls
             if (bubblesImage != null) bubblesImage.Dispose();
             bubblesImage = new Bitmap(this.Width, this.Height);
             int x; int y;
-            Graphics g = Graphics.FromImage(bubblesImage);
-            try
+            using (Graphics g = Graphics.FromImage(bubblesImage))
             {
                 for (int i = 0; i < 18; i++)
                 {
@@ -139,10 +138,6 @@ namespace EmotionGraffiti.Controls
                         g.DrawImage(bubbleList[i].BubbleThumb, new Rectangle(x + 2, y + 2, 20, 20), new Rectangle(0, 0, bubbleList[i].BubbleThumb.Width, bubbleList[i].BubbleThumb.Height), GraphicsUnit.Pixel);
                     }
                 }
-            }
-            finally
-            {
-                if (g != null) ((IDisposable)g).Dispose();
             }
         }
         protected override void OnPaint(PaintEventArgs e)

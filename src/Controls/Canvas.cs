@@ -79,7 +79,7 @@ namespace EmotionGraffiti.Controls
                         // Layer id 0 is kept for the base image. Ids from AddLayer start at 1.
                         imgLayer.LayerId = 0;
                         imgLayer.Locked = true;
-                        layerList.Add((Layer)imgLayer);
+                        layerList.Add(imgLayer);
                     }
                     // Fits the image into the control's client size, anchored at the bottom
                     // centre.
@@ -471,17 +471,13 @@ namespace EmotionGraffiti.Controls
                 return null;
             }
 
-            int width = 234;
-            int height = 234;
-            float offsetX = 0;
-            float offsetY = 0;
             Rectangle area = Functions.CalcArea(layerList, new Rectangle(0, 0, this.Width, this.Height));
             // Negating the area origin shifts the crop to (0,0). For example, area (20,30,100,80)
             // gives offset (-20,-30) and a 100x80 output.
-            offsetX = -area.X;
-            offsetY = -area.Y;
-            width = area.Width;
-            height = area.Height;
+            float offsetX = -area.X;
+            float offsetY = -area.Y;
+            int width = area.Width;
+            int height = area.Height;
 
             Bitmap layerImg = new Bitmap(this.Width, this.Height);
             ImageLayer imgLayer = null;

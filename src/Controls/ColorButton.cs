@@ -123,8 +123,6 @@ namespace EmotionGraffiti.Controls
                     g.FillRectangle(brush, rec);
 
                     //枠線
-                    int inflate = 0;
-                    inflate = -BorderWidth / 2;
                     brush.Color = borderColor;
                     using (Pen pen = new Pen(brush, BorderWidth))
                     {
@@ -136,7 +134,7 @@ namespace EmotionGraffiti.Controls
                     }
 
                     //色の表示
-                    inflate = -(BorderWidth + 1);
+                    int inflate = -(BorderWidth + 1);
                     brush.Color = ForeColor;
                     // The swatch shrinks by BorderWidth+1 on each side, leaving a face-colored gap
                     // inside the border. For example, at 14x14 with width 1 the face is 12x12 and

@@ -40,10 +40,9 @@ namespace EmotionGraffiti.Function
             {
                 System.Net.HttpWebRequest webrequest = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(url);
                 wr = webrequest.GetResponse();
-                System.Int64 allbyte = webrequest.GetResponse().ContentLength;
                 // FileMode.Create truncates any earlier notice before the new bytes arrive.
                 FileStream fs = new FileStream(ggPath, FileMode.Create);
-                System.IO.Stream stream = webrequest.GetResponse().GetResponseStream(); ;
+                System.IO.Stream stream = webrequest.GetResponse().GetResponseStream();
                 byte[] bytes = new byte[512];
                 int n = 0;
                 // The write comes before the read. On the first pass n is 0, so nothing is
@@ -302,7 +301,6 @@ namespace EmotionGraffiti.Function
             {
                 throw new ArgumentNullException("Bitmap", "Bitmap   cannot   be   null!");
             }
-            Boolean ncase = transparency;
             Color bgcolor = bitmap.GetPixel(0, 0);
             GraphicsUnit units = GraphicsUnit.Pixel;
             RectangleF rectf = bitmap.GetBounds(ref units);
@@ -324,10 +322,10 @@ namespace EmotionGraffiti.Function
                 {
                     // !(a ^ b) is true when a equals b. A pixel is kept when "matches the
                     // reference colour" equals the transparency flag.
-                    if (!(ncase ^ *pixel == colorref))
+                    if (!(transparency ^ *pixel == colorref))
                     {
                         int lengthx = x;
-                        while (x < width && !(ncase ^ *pixel == colorref))
+                        while (x < width && !(transparency ^ *pixel == colorref))
                         {
                             x++;
                             pixel++;
@@ -453,7 +451,7 @@ namespace EmotionGraffiti.Function
         {
             FileStream fs = null;
             Byte[] imgSource = null;
-            MemoryStream msManor = null;
+            MemoryStream imageStream = null;
             try
             {
                 // Read access with FileShare.ReadWrite lets the file open while another reader, such as
@@ -463,7 +461,7 @@ namespace EmotionGraffiti.Function
                 int FileLen = (int)fs.Length;
                 imgSource = new byte[FileLen];
                 fs.Read(imgSource, 0, FileLen);
-                msManor = new MemoryStream(imgSource);
+                imageStream = new MemoryStream(imgSource);
             }
             catch (Exception ex)
             {
@@ -477,7 +475,7 @@ namespace EmotionGraffiti.Function
                 // reading failed.
                 if (deleteFile) File.Delete(filePath);
             }
-            return msManor;
+            return imageStream;
         }
         #endregion
 

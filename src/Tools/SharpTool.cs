@@ -139,10 +139,6 @@ namespace EmotionGraffiti.Tools
                 {
                     this.TargetCanvas.Invalidate();
                 }
-                if (this.TargetCanvas != null)
-                {
-                    this.TargetCanvas.Invalidate();
-                }
             }
         }
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 
-using DirectX.Capture;
 using EmotionGraffiti.Controls;
 using EmotionGraffiti.Layers;
 
