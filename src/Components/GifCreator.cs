@@ -51,7 +51,7 @@ namespace EmotionGraffiti.Components
         {
             return new byte[]
             {
-                0x21, 0xFF, 0x0B,
+                (byte)GIFBlockType.Extension, 0xFF, 0x0B,
                 (byte)'N', (byte)'E', (byte)'T', (byte)'S', (byte)'C', (byte)'A', (byte)'P', (byte)'E',
                 (byte)'2', (byte)'.', (byte)'0',
                 0x03, 0x01, 0x00, 0x00,
@@ -66,7 +66,7 @@ namespace EmotionGraffiti.Components
         {
             return new byte[]
             {
-                0x21, 0xF9, 0x04,
+                (byte)GIFBlockType.Extension, 0xF9, 0x04,
                 0x00,
                 (byte)(delay & 0xFF), (byte)((delay >> 8) & 0xFF),
                 0x00,
@@ -99,7 +99,7 @@ namespace EmotionGraffiti.Components
                     binWriter.Write(gif.m_ImageData.ToArray());
                 }
 
-                binWriter.Write((byte)';');
+                binWriter.Write((byte)GIFBlockType.Trailer);
             }
         }
     }

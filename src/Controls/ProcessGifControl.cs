@@ -60,9 +60,9 @@ namespace EmotionGraffiti.Controls
                     this.Refresh();
                 }
 
-                // ';' is the GIF trailer. It is written after the last frame; the using block closes
+                // The trailer is written after the last frame; the using block closes
                 // the stream, also when a frame fails.
-                binWriter.Write((Byte)';');
+                binWriter.Write((byte)GIFBlockType.Trailer);
             }
             this.progressControl1.Value = 100;
             lblInfo.Text = "处理完成";
@@ -138,7 +138,7 @@ namespace EmotionGraffiti.Controls
                     this.backgroundWorker1.ReportProgress(i * 100 / images.Count);
                 }
 
-                binWriter.Write((Byte)';');
+                binWriter.Write((byte)GIFBlockType.Trailer);
             }
             this.backgroundWorker1.ReportProgress(100);
         }
