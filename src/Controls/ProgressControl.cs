@@ -234,15 +234,10 @@ namespace EmotionGraffiti.Controls
                     val = value;
                 }
 
-                Rectangle rec = barRec;
                 // The bar width is val/max of the inner width, with the multiply before the divide
                 // so integer division keeps precision. For example, Width 275, val 50 and max 100
                 // give 271*50/100 = 135 pixels.
                 barRec.Width = (Width - 4) * val / max;
-                if (rec.Width <= barRec.Width)
-                {
-                    rec.Width = barRec.Width;
-                }
                 Invalidate();
             }
         }
@@ -318,8 +313,7 @@ namespace EmotionGraffiti.Controls
             {
                 return;
             }
-            if (backImg == null
-                || (Width > 0 && Height > 0 && backImg.Size != Size))
+            if (backImg == null || backImg.Size != Size)
             {
                 if (backImg != null)
                 {
